@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// ### TLMN
+
+public class PlayerTLMNManager {
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerXocDia : PlayerBase {
+
+	public PlayerXocDia(ESide side, UserInfo info) : base(side, info)
+	{
+	}
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Start request: command 20 with action 0, carrying the stake, the chosen pots and the currency.
+/// </summary>
+public class StartGPNuoiGaModel : ActionBase{
+	public StartGPNuoiGaModel(long _betting, byte[] _pots, string _currency){
+        this.command = (byte)20;
+        this.action = (byte)0;        
+        this.betting = _betting;
+        this.pots = _pots;
+        this.currency = _currency;
+    }
+    
+     public long betting{get;set;}
+	public byte[] pots{get;set;}
+	public string currency{get;set;}
+}
