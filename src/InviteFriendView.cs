@@ -29,7 +29,7 @@ public class InviteFriendView : PopupBase
 
     void Awake()
     {
-        Utility.ChangeFrontInObject(gameObject);
+        Utility.Utility.ChangeFrontInObject(gameObject);
     	// Registers under id 25; OnDestroy removes the same id, so the two numbers must stay
     	// equal.
     	Gate.instance.registerMediator(new InviteFriendMediator(this, 25u));
@@ -93,7 +93,7 @@ public class InviteFriendView : PopupBase
         };
         if (!string.IsNullOrEmpty(code))
         {
-            Utility.ShowDebugLog("Code:" + code);
+            Utility.Utility.ShowDebugLog("Code:" + code);
             lblCode.text = code;
         }
     }

@@ -28,7 +28,7 @@ public class MessageItem : MonoBehaviour
     // Use this for initialization
     void Awake()
 	{
-		Utility.ChangeFrontInObject(gameObject);
+		Utility.Utility.ChangeFrontInObject(gameObject);
 	}
 
     void Start()
@@ -94,7 +94,7 @@ public class MessageItem : MonoBehaviour
                 {
                     msgModel.isRead = false;
                 }
-        		Utility.ShowDebugLog("asa");
+        		Utility.Utility.ShowDebugLog("asa");
 
 				Gate.instance.sendNotification(NotificationID.SHOW_MESSAGE_CONTENT1, new object[]{ msgModel,txtUserName.text.ToString() });
 			}

@@ -66,7 +66,7 @@ public class MessageView : PopupBase
 
     void Awake()
     {
-        Utility.ChangeFrontInObject(gameObject);
+        Utility.Utility.ChangeFrontInObject(gameObject);
         // Registered with the default id 21, which OnDestroy removes.
         Gate.instance.registerMediator(new MessageMediator(this));
     }
@@ -138,7 +138,7 @@ public class MessageView : PopupBase
         {
             btnGo.gameObject.SetActive(false);
         }
-        Utility.ShowDebugLog(!Singleton<GameManager>.Instance.afb);
+        Utility.Utility.ShowDebugLog(!Singleton<GameManager>.Instance.afb);
         // The support email button shows only when afb is false.
         btnEmailHoTro.gameObject.SetActive(!Singleton<GameManager>.Instance.afb);
     }
@@ -543,7 +543,7 @@ public class MessageView : PopupBase
                         msg = json[ServerWeb.MSG].ToString();
                     }
                     UIManager.Instance.ShowMessage(msg);
-                    Utility.ShowDebugLog("Error authen:" + msg);
+                    Utility.Utility.ShowDebugLog("Error authen:" + msg);
                 }
             }
         }

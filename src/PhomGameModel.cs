@@ -103,9 +103,7 @@ public class AllDataPhomModel
     public byte gameState{get;set;}
 
     /// <summary>
-    /// In this mapping code 1 is wait-for-dealing and code 2 is wait-for-player, the other way
-    /// round from DataPhomModel.GetGameState. Keep that in mind before sharing one mapping. Code 4
-    /// and unknown codes give PGS_NONE.
+    /// Code 4 and unknown codes give PGS_NONE.
     /// </summary>
     public PhomGameState GetGameState()
     {
@@ -115,11 +113,11 @@ public class AllDataPhomModel
         }
         else if (gameState == 1)
         {
-            return PhomGameState.PGS_WAIT_FOR_DEALING;
+            return PhomGameState.PGS_WAIT_FOR_PLAYER;
         }
         else if (gameState == 2)
         {
-            return PhomGameState.PGS_WAIT_FOR_PLAYER;
+            return PhomGameState.PGS_WAIT_FOR_DEALING;
         }
         else if (gameState == 3)
         {

@@ -12,11 +12,11 @@ public abstract class PopupBase : MonoBehaviour {
 	public abstract string uiName { get; }
 
 	void Awake(){
-		Utility.ChangeFrontInObject (this.gameObject);
+		Utility.Utility.ChangeFrontInObject (this.gameObject);
 	}
    
 	public virtual void Start () {
-		Utility.ChangeFrontInObject (this.gameObject);
+		Utility.Utility.ChangeFrontInObject (this.gameObject);
 		// Every button in btnClose closes the popup, so the array must have no null entries.
 		for (int i =0 ; i < btnClose.Length ; i++) {
             this.btnClose[i].onClick.AddListener(() => {

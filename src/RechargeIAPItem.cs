@@ -16,7 +16,7 @@ public class RechargeIAPItem : MonoBehaviour
         this.txtTitle.text = Utility.Convert.Chip(_product._price) + " VND";
         this.txtDescription.text = Utility.Convert.Chip(_product.Money_Recive);
         
-        Utility.ShowErrorLog("produc ID" + _product.id);
+        Utility.Utility.ShowErrorLog("produc ID" + _product.id);
         productId = _product.id;
     }
 
@@ -27,12 +27,12 @@ public class RechargeIAPItem : MonoBehaviour
             // The wait overlay opens before the productId check, so an empty id returns with the
             // overlay still showing.
             UIManager.Instance.showWaitting(string.Empty);
-            Utility.ShowErrorLog(" witting 1");
+            Utility.Utility.ShowErrorLog(" witting 1");
             if (string.IsNullOrEmpty(productId))
             {
                 return;
             }
-			Utility.ShowErrorLog(" witting 2");
+			Utility.Utility.ShowErrorLog(" witting 2");
             SA_Singleton<UM_InAppPurchaseManager>.Instance.Purchase(productId);
         });
     }

@@ -16,7 +16,7 @@ public class RechargeIAPView : PopupBase
     // Use this for initialization
     void Awake()
     {
-        Utility.ChangeFrontInObject(this.gameObject);
+        Utility.Utility.ChangeFrontInObject(this.gameObject);
         Gate.instance.registerMediator(new RechargeIAPMediator(this, 20));
     }
 

@@ -56,13 +56,13 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
     /// <param name="result">Result.</param>
     static void HandleOnInitComplete(WP8_InAppsInitResult result)
     {
-        Utility.ShowDebugLog("2222222222222 "+ result.IsFailed );
+        Utility.Utility.ShowDebugLog("2222222222222 "+ result.IsFailed );
         if (result.IsFailed)
         {
-            Utility.ShowErrorLog("init false");
+            Utility.Utility.ShowErrorLog("init false");
             return;
         }
-        Utility.ShowErrorLog("init trueeeeeeeeeeee count product" + WP8InAppPurchasesManager.instance.products.Count);
+        Utility.Utility.ShowErrorLog("init trueeeeeeeeeeee count product" + WP8InAppPurchasesManager.instance.products.Count);
         _IsInited = true;
         WP8InAppPurchasesManager.OnInitComplete -= HandleOnInitComplete;
         Gate.instance.sendNotification(185);
@@ -262,17 +262,17 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
     static void OnStoreKitInitComplete(ISN_Result result) {
         IOSInAppPurchaseManager.OnStoreKitInitComplete -= OnStoreKitInitComplete;
         if(result.IsSucceeded) {
-            Utility.ShowDebugLog("Inited successfully, Available products count: " + ISN_Singleton<IOSInAppPurchaseManager>.Instance.Products.Count);
+            Utility.Utility.ShowDebugLog("Inited successfully, Available products count: " + ISN_Singleton<IOSInAppPurchaseManager>.Instance.Products.Count);
         } else {
-            Utility.ShowDebugLog("StoreKit Init Failed.  Error code: " + result.Error.Code + "\nError description:" + result.Error.Description);
+            Utility.Utility.ShowDebugLog("StoreKit Init Failed.  Error code: " + result.Error.Code + "\nError description:" + result.Error.Description);
         }
 	}
 
 	public void OnIOSTransactionFinish(IOSStoreKitResult result){
         UIManager.Instance.closeWaitting();
 		if (!result.IsSucceeded) {
-			Utility.ShowDebugLog ("result.Error.Description:" + result.Error.Description);
-			Utility.ShowDebugLog ("result.Receipt:" + result.Receipt);
+			Utility.Utility.ShowDebugLog ("result.Error.Description:" + result.Error.Description);
+			Utility.Utility.ShowDebugLog ("result.Receipt:" + result.Receipt);
             UIManager.Instance.ShowMessage("Thanh toán không thành công!");
 		} 
 	}
@@ -307,10 +307,10 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
                             // On Android the SKU is consumed only while the store still reports it
                             // as purchased.
                             if (UM_InAppPurchaseManager.Instance.IsProductPurchased(result.SKU)){
-                                Utility.ShowDebugLog("Calling consum.....");
+                                Utility.Utility.ShowDebugLog("Calling consum.....");
                                  AndroidInAppPurchaseManager.Instance.Consume(result.SKU);
                             }else{
-                                Utility.ShowDebugLog("Not calling consum.......");
+                                Utility.Utility.ShowDebugLog("Not calling consum.......");
                             }
                         }
 
@@ -335,9 +335,9 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
 	/// <param name="result">Result.</param>
 	private void OnIOSCompleteVerify (IOSStoreKitVerificationResponse result) {
 		IOSInAppPurchaseManager.OnVerificationComplete -= OnIOSCompleteVerify;
-		Utility.ShowDebugLog("On Verify result:" + result.status +",json:" + result.originalJSON);
+		Utility.Utility.ShowDebugLog("On Verify result:" + result.status +",json:" + result.originalJSON);
 		if(result.status == 0) {
-			Utility.ShowDebugLog("Verify success....");
+			Utility.Utility.ShowDebugLog("Verify success....");
 		}
 	}
 
@@ -378,7 +378,7 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
                     System.Collections.ArrayList _dataList = json[ServerWeb.DATA] as System.Collections.ArrayList;
                     if(_dataList != null)
                         {
-                            Utility.ShowErrorLog("SetData "+ _dataList.Count);
+                            Utility.Utility.ShowErrorLog("SetData "+ _dataList.Count);
                         }
                         // Throws when data is not an ArrayList, because the loop does not check
                         // for null.
@@ -408,7 +408,7 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
                     if (!SA_Singleton<UM_InAppPurchaseManager>.Instance.IsInited)
                     {
                         UIManager.Instance.showWaitting("Vui lòng đợi");
-                        Utility.ShowDebugLog("Calling init iap.............");
+                        Utility.Utility.ShowDebugLog("Calling init iap.............");
 						UM_InAppPurchaseManager.OnBillingConnectFinishedAction += OnBillingConnectFinishedAction;
 						SA_Singleton<UM_InAppPurchaseManager>.Instance.Init();
                     }
@@ -434,7 +434,7 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
         // Unsubscribes on both success and failure, so each Init call gets one reply.
         UM_InAppPurchaseManager.OnBillingConnectFinishedAction -= OnBillingConnectFinishedAction;
         if(result.isSuccess) { 
-            Utility.ShowDebugLog("On init billing success...");
+            Utility.Utility.ShowDebugLog("On init billing success...");
             Gate.instance.sendNotification(185);
         } 
         else {

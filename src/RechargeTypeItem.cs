@@ -16,7 +16,7 @@ public class RechargeTypeItem : MonoBehaviour
         // The gift-code entry is hidden when GameManager's agc flag is set.
         if (this.rechargeId == "giftcode")
         {
-			Utility.ShowDebugLog (Singleton<GameManager>.Instance.agc);
+			Utility.Utility.ShowDebugLog (Singleton<GameManager>.Instance.agc);
 			if (Singleton<GameManager>.Instance.agc)
             {
                 this.gameObject.SetActive(false);

@@ -1,3 +1,4 @@
+using Utility;
 /// <summary>
 /// Room snapshot: stake options per currency, item and pot settings, and the current stake and
 /// currency.

@@ -21,7 +21,7 @@ public class UserInfoView : MonoBehaviour
 
 	void Awake()
 	{
-		Utility.ChangeFrontInObject (gameObject);
+		Utility.Utility.ChangeFrontInObject (gameObject);
 		// The handler is removed in OnDestroy so the dispatcher keeps no reference to a destroyed
 		// view.
 		ManagerSingleton<EventDispatcher>.Instance.EvtAvatarChange += OnAvatarChange;
