@@ -83,7 +83,7 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
 
     /// <summary>
     /// TURN messages carry a sub-action. A message without an "action" key, or with an action that
-    /// has no case, is dropped.
+    /// has no case, is skipped and the queue moves on.
     /// </summary>
     void OnTurn(SFSObject obj)
     {
@@ -121,10 +121,14 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
                     this.OnUserByPot(obj);
                     break;
                 default:
+                    currentCommand = null;
                     break;
             }
         }
-       
+        else
+        {
+            currentCommand = null;
+        }
     }
 
     void OnUserByPot(SFSObject sfsobj)
@@ -199,6 +203,7 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
     void OnTurnMater(SFSObject obj)
     {
         Utility.Utility.ShowErrorLog("On OnTurnMater:" + obj);
+        currentCommand = null;
     }
 
     void OnMasterCancel(SFSObject obj)

@@ -62,6 +62,7 @@ public class MessageView : PopupBase
     /// Raw received-message records, kept so read flags and deletes can be applied to them.
     /// </summary>
     ArrayList arrOnMessage;
+    UnityEngine.Events.UnityAction deleteShownMessage;
     public bool not_load_message;
 
     void Awake()
@@ -485,6 +486,13 @@ public class MessageView : PopupBase
             {
                 ShowUiGuiThu(username, string.Empty, string.Empty);
             });
+            // Only the shown letter's delete stays on btnXoa.
+            btnXoa.onClick.RemoveListener(deleteShownMessage);
+            deleteShownMessage = delegate
+            {
+                Gate.instance.sendNotification(NotificationID.DELETE_MESSAGE, messageModel.msgid);
+            };
+            btnXoa.onClick.AddListener(deleteShownMessage);
         }
     }
 

@@ -38,6 +38,12 @@ public abstract class PlayerViewBase : MonoBehaviour
 	// Use this for initialization
 	public virtual void Awake ()
 	{
+		if (btnInfo != null) {
+			btnInfo.onClick.AddListener (OnInfoClick);
+		}
+		if (btnInvite != null) {
+			btnInvite.onClick.AddListener (OnInvite);
+		}
 		// The chat bubble is created once per seat view from a Resources prefab, so that prefab
 		// must exist at this path.
 		GameObject _chatObj = Resources.Load ("UI/Chat/player_chat") as GameObject;

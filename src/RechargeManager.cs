@@ -43,6 +43,12 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
 	/// Init this instance.
 	/// </summary>
 	public void Init(){
+        AndroidInAppPurchaseManager.OnPurchaseFinished += OnAndroidBillingFinish;
+        IOSInAppPurchaseManager.OnTransactionComplete += OnIOSTransactionFinish;
+        IOSInAppPurchaseManager.OnStoreKitInitComplete += OnStoreKitInitComplete;
+        IOSInAppPurchaseManager.OnVerificationComplete += OnIOSCompleteVerify;
+        WP8InAppPurchasesManager.OnInitComplete += HandleOnInitComplete;
+        WP8InAppPurchasesManager.OnPurchaseFinished += HandleOnPurchaseWinPhoneFinished;
     }
 
     public void ReHandleOnPurchaseWinPhoneFinished(WP8PurchseResponce responce)
@@ -141,7 +147,7 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
         System.Collections.Hashtable _para = new System.Collections.Hashtable ();
 		_para.Add("cp",Singleton<GameManager>.Instance.stt.cp);
 		// The reply's data list is forwarded as 181 even when it is null.
-		ServerWeb.HttpSimpleAuthentication (ServerWeb.URL_GET_CARD_TYPE,null, (bool isDone, WWW response, System.Collections.IDictionary json) => {
+		ServerWeb.HttpSimpleAuthentication (ServerWeb.URL_GET_PAYMENT_METHOD_LIST,null, (bool isDone, WWW response, System.Collections.IDictionary json) => {
 			if (isDone) {
                 System.Collections.ArrayList values = json [ServerWeb.DATA] as System.Collections.ArrayList;
 				Gate.instance.sendNotification (181, values);

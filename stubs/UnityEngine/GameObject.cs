@@ -1,0 +1,298 @@
+// Stand-in for the Unity engine: GameObject, Component, Behaviour and MonoBehaviour (plain object tree, no rendering).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine;
+
+public sealed class GameObject : Object
+{
+    internal readonly List<Component> components = new List<Component>();
+    internal bool active = true;
+    internal bool inScene;
+    readonly Transform tr;
+
+    public GameObject() : this("New Game Object") { }
+    public GameObject(string name) : this(name, true) { }
+
+    public GameObject(string name, params Type[] components) : this(name, true)
+    {
+        foreach (Type t in components)
+            AddComponent(t);
+    }
+
+    internal GameObject(string name, bool scene)
+    {
+        this.name = name;
+        tr = new RectTransform();
+        tr.go = this;
+        components.Add(tr);
+        if (scene)
+            Engine.Enter(this);
+    }
+
+    public Transform transform => tr;
+    public GameObject gameObject => this;
+    public bool activeSelf => active;
+    public bool activeInHierarchy => !destroyed && active && (tr.parentTransform == null || tr.parentTransform.gameObject.activeInHierarchy);
+
+    public void SetActive(bool value)
+    {
+        if (active == value || destroyed)
+            return;
+        active = value;
+        Engine.Refresh(this);
+    }
+
+    public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+    public Component AddComponent(Type type)
+    {
+        if (typeof(Transform).IsAssignableFrom(type))
+            return tr;
+        var c = (Component)Activator.CreateInstance(type, true);
+        c.go = this;
+        components.Add(c);
+        Engine.Refresh(this);
+        return c;
+    }
+
+    public Component GetComponent(Type type)
+    {
+        foreach (Component c in components)
+            if (type.IsInstanceOfType(c))
+                return c;
+        return null;
+    }
+
+    public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+    public Component[] GetComponents(Type type) => components.FindAll(type.IsInstanceOfType).ToArray();
+    public T[] GetComponents<T>() => Cast<T>(GetComponents(typeof(T)));
+
+    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+    {
+        var found = new List<Component>();
+        Collect(this, type, includeInactive, found);
+        return found.ToArray();
+    }
+
+    static void Collect(GameObject g, Type type, bool includeInactive, List<Component> found)
+    {
+        if (!includeInactive && !g.activeInHierarchy)
+            return;
+        found.AddRange(g.components.FindAll(type.IsInstanceOfType));
+        foreach (Transform child in g.tr.children)
+            Collect(child.gameObject, type, includeInactive, found);
+    }
+
+    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
+
+    public Component GetComponentInChildren(Type type, bool includeInactive = false)
+    {
+        Component[] found = GetComponentsInChildren(type, includeInactive);
+        return found.Length > 0 ? found[0] : null;
+    }
+
+    public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+
+    static T[] Cast<T>(Component[] found) => Array.ConvertAll(found, c => (T)(object)c);
+
+    public static GameObject Find(string name)
+    {
+        string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
+        foreach (GameObject g in Engine.objects.ToArray())
+        {
+            if (g.name != path[0] || !g.activeInHierarchy)
+                continue;
+            if (path.Length == 1)
+                return g;
+            Transform t = g.tr.Find(path[1]);
+            if (t != null && t.gameObject.activeInHierarchy)
+                return t.gameObject;
+        }
+        return null;
+    }
+
+    public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver); }
+    public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
+    public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
+    public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
+
+    // Calls the named method (private or public) on every MonoBehaviour of this object; an
+    // IEnumerator result runs as a coroutine. Inactive objects get no messages, as in Unity.
+    void Send(string methodName, object value, bool hasArg, SendMessageOptions options)
+    {
+        if (!activeInHierarchy)
+            return;
+        bool received = false;
+        foreach (Component c in components.ToArray())
+        {
+            object[] args;
+            MethodInfo m = FindMessage(c.GetType(), methodName, value, hasArg, out args);
+            if (m == null || !(c is MonoBehaviour) || c.destroyed)
+                continue;
+            received = true;
+            object result = Engine.Invoke(m, c, args);
+            if (result is IEnumerator)
+                ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+        }
+        if (!received && options == SendMessageOptions.RequireReceiver)
+            Debug.LogError("SendMessage " + methodName + " has no receiver!");
+    }
+
+    static MethodInfo FindMessage(Type type, string name, object value, bool hasArg, out object[] args)
+    {
+        args = null;
+        for (Type t = type; t != null; t = t.BaseType)
+        {
+            MethodInfo none = null;
+            foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (m.Name != name || m.IsGenericMethodDefinition)
+                    continue;
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 0)
+                    none = m;
+                else if (ps.Length == 1 && hasArg && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
+                {
+                    args = new[] { value };
+                    return m;
+                }
+            }
+            if (none != null)
+                return none;
+        }
+        return null;
+    }
+
+    internal override void DestroyNow()
+    {
+        foreach (Transform child in tr.children.ToArray())
+            if (!child.gameObject.dying)
+            {
+                child.gameObject.dying = true;
+                child.gameObject.DestroyNow();
+            }
+        foreach (Component c in components.ToArray())
+            c.Kill();
+        tr.Detach();
+        Engine.objects.Remove(this);
+        inScene = false;
+        destroyed = true;
+    }
+}
+
+public class Component : Object
+{
+    internal GameObject go;
+    internal bool awoken;
+    internal bool started;
+    internal bool enabledCalled;
+
+    public GameObject gameObject => go;
+    public Transform transform => go.transform;
+    public override string name { get { return go != null ? go.name : ""; } set { go.name = value; } }
+
+    public Component GetComponent(Type type) => go.GetComponent(type);
+    public T GetComponent<T>() => go.GetComponent<T>();
+    public T[] GetComponents<T>() => go.GetComponents<T>();
+    public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
+    public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
+    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+
+    public void SendMessage(string methodName) { go.SendMessage(methodName); }
+    public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+    public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
+    public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
+
+    internal void Kill()
+    {
+        dying = true;
+        if (enabledCalled)
+        {
+            enabledCalled = false;
+            Engine.Call(this, "OnDisable");
+        }
+        if (awoken)
+            Engine.Call(this, "OnDestroy");
+        destroyed = true;
+    }
+
+    internal override void DestroyNow()
+    {
+        if (this is Transform)
+        {
+            dying = false;
+            Debug.LogError("Can't destroy the Transform of " + name);
+            return;
+        }
+        Kill();
+        go.components.Remove(this);
+    }
+}
+
+public class Behaviour : Component
+{
+    internal bool isEnabled = true;
+
+    public bool enabled
+    {
+        get { return isEnabled; }
+        set
+        {
+            if (isEnabled == value)
+                return;
+            isEnabled = value;
+            if (go != null)
+                Engine.Refresh(go);
+        }
+    }
+
+    public bool isActiveAndEnabled => isEnabled && go != null && go.inScene && go.activeInHierarchy;
+}
+
+public class MonoBehaviour : Behaviour
+{
+    public Coroutine StartCoroutine(IEnumerator routine)
+    {
+        if (routine == null || !gameObject.activeInHierarchy)
+        {
+            Debug.LogError("Coroutine not started: " + (routine == null ? "no routine" : "'" + name + "' is inactive"));
+            return null;
+        }
+        return Engine.StartRoutine(this, routine, null);
+    }
+
+    public void StopCoroutine(Coroutine routine)
+    {
+        if (routine != null)
+            routine.done = true;
+    }
+
+    public void StopAllCoroutines()
+    {
+        foreach (Coroutine c in Engine.coroutines)
+            if (ReferenceEquals(c.owner, this) && c.invoke == null)
+                c.done = true;
+    }
+
+    public void Invoke(string methodName, float time)
+    {
+        Engine.StartRoutine(this, Later(methodName, time), methodName);
+    }
+
+    IEnumerator Later(string methodName, float time)
+    {
+        yield return new WaitForSeconds(time);
+        Engine.Call(this, methodName);
+    }
+
+    public void CancelInvoke()
+    {
+        foreach (Coroutine c in Engine.coroutines)
+            if (ReferenceEquals(c.owner, this) && c.invoke != null)
+                c.done = true;
+    }
+}

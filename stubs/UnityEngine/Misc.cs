@@ -1,0 +1,153 @@
+// Stand-in for the Unity engine: Debug, Application, PlayerPrefs, Input, Camera, scenes, audio and 2D physics components as plain data.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        // One line per call: Log to stdout, warnings and errors to stderr.
+        static string Line(object message) => (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace('\n', ' ');
+
+        public static void Log(object message) { Console.WriteLine(Line(message)); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + Line(message)); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + Line(message)); }
+
+        public static void LogException(Exception e)
+        {
+            string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
+            LogError(e.GetType().Name + ": " + e.Message + (at.Length > 0 ? " (" + at + ")" : ""));
+        }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor,
+        WebGLPlayer, WSAPlayerX86, WSAPlayerX64, WSAPlayerARM, WP8Player
+    }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+        public static List<string> openedURLs = new List<string>();
+        public static string loadedLevelName = "";
+
+        public static void OpenURL(string url)
+        {
+            openedURLs.Add(url);
+            Console.WriteLine("OpenURL: " + url);
+        }
+
+        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
+    }
+
+    // In memory only; Engine.Reset clears it.
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        static T Get<T>(string key, T defaultValue)
+        {
+            object v;
+            return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
+        }
+
+        public static void SetInt(string key, int value) { values[key] = value; }
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
+        public static void SetFloat(string key, float value) { values[key] = value; }
+        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
+        public static void SetString(string key, string value) { values[key] = value; }
+        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
+        public static bool HasKey(string key) => values.ContainsKey(key);
+        public static void DeleteKey(string key) { values.Remove(key); }
+        public static void DeleteAll() { values.Clear(); }
+        public static void Save() { }
+    }
+
+    public static class Input
+    {
+        // Set by the host before it drives a drag.
+        public static Vector3 mousePosition { get; set; }
+    }
+
+    public class Camera : Behaviour
+    {
+        static Camera mainCamera;
+
+        public static Camera main
+        {
+            get
+            {
+                if (mainCamera == null)
+                    mainCamera = new GameObject("Main Camera", false).AddComponent<Camera>();
+                return mainCamera;
+            }
+        }
+
+        // Screen and world share one plane here.
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+        public Vector3 WorldToScreenPoint(Vector3 position) => position;
+    }
+
+    // Records what would play; there is no sound.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public bool mute;
+        public float volume = 1f;
+        public readonly List<AudioClip> played = new List<AudioClip>();
+
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+            played.Add(clip);
+        }
+
+        public void Stop() { isPlaying = false; }
+        public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { played.Add(clip); }
+    }
+
+    // No physics: the host sends the OnTrigger...2D messages a physics engine would.
+    public class Rigidbody2D : Component
+    {
+        public bool isKinematic;
+        public float gravityScale = 1f;
+        public Vector2 velocity;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    // Records the scene name; objects stay.
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            Application.loadedLevelName = sceneName;
+            Console.WriteLine("LoadScene: " + sceneName);
+        }
+
+        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName };
+    }
+}
