@@ -43,7 +43,7 @@ public abstract class GamePlayBase<T> : IGamePlay where T : GamePlayBase<T>, new
     public string currency;
 
     private Queue<SFSObject> commands = new Queue<SFSObject>();
-    private bool processing;
+    private GameManager processHost;
 
     protected GamePlayBase()
     {
@@ -76,10 +76,11 @@ public abstract class GamePlayBase<T> : IGamePlay where T : GamePlayBase<T>, new
 
     public void StartProcessCommand()
     {
-        if (!processing)
+        // Runs on the GameManager; a destroyed GameManager lets it start again on the new one.
+        if (processHost == null)
         {
-            processing = true;
-            Singleton<GameManager>.Instance.StartCoroutine(ProcessCommand());
+            processHost = Singleton<GameManager>.Instance;
+            processHost.StartCoroutine(ProcessCommand());
         }
     }
 
@@ -113,6 +114,6 @@ public abstract class GamePlayBase<T> : IGamePlay where T : GamePlayBase<T>, new
             }
             yield return null;
         }
-        processing = false;
+        processHost = null;
     }
 }

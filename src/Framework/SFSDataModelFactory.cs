@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Sfs2X.Entities.Data;
 using Sfs2X.Util;
 
@@ -27,7 +28,7 @@ public class SFSDataModelFactory
         {
             return null;
         }
-        object model = Activator.CreateInstance(type);
+        object model = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : RuntimeHelpers.GetUninitializedObject(type);
         foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
         {
             if (p.CanWrite && p.GetIndexParameters().Length == 0 && obj.ContainsKey(p.Name))

@@ -40,7 +40,8 @@ public class RechargeView : PopupBase
     }
 
     /// <summary>
-    /// Each method is {id, name, view}: RechargeTypeItem gets id and view, the entry shows name.
+    /// Each method is {rechargeId, name, rechargeView}: the entry shows name and its RechargeTypeItem
+    /// takes the other two.
     /// </summary>
     public void SetPaymentList(ArrayList methods)
     {
@@ -51,12 +52,12 @@ public class RechargeView : PopupBase
         foreach (object obj in methods)
         {
             Hashtable method = obj as Hashtable;
-            GameObject go = new GameObject("btn_" + method["id"]);
+            GameObject go = new GameObject("btn_" + method["rechargeId"]);
             go.transform.SetParent(grid);
             go.AddComponent<Button>();
             RechargeTypeItem item = go.AddComponent<RechargeTypeItem>();
-            item.rechargeId = method["id"].ToString();
-            item.rechargeView = method["view"].ToString();
+            item.rechargeId = method["rechargeId"].ToString();
+            item.rechargeView = method["rechargeView"].ToString();
             GameObject caption = new GameObject("Text");
             caption.transform.SetParent(go.transform);
             caption.AddComponent<Text>().text = method["name"].ToString();

@@ -68,8 +68,12 @@ public static class Engine
     // Destroys every scene object and clears coroutines, time, PlayerPrefs and the recorded URLs and scene.
     public static void Reset()
     {
-        foreach (GameObject g in Roots)
-            Object.Destroy(g);
+        // OnDestroy may make new objects (a singleton asked for again), so a few passes.
+        for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+            foreach (GameObject g in Roots)
+                Object.Destroy(g);
+        foreach (GameObject g in objects)
+            g.inScene = false;
         objects.Clear();
         coroutines.Clear();
         Time.frameCount = 0;
@@ -283,7 +287,8 @@ public static class Prefab
     }
 
     // Every unset public field of an engine type gets a child named after the field carrying
-    // that component, the way a prefab arrives with its references set.
+    // that component (a Button with its "Text" child), the way a prefab arrives with its
+    // references set; an unset array arrives empty.
     static void Fill(Component c, int depth)
     {
         if (depth >= 3)
@@ -291,6 +296,11 @@ public static class Prefab
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
             Type ft = f.FieldType;
+            if (ft.IsArray && f.GetValue(c) == null)
+            {
+                f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                continue;
+            }
             bool engineType = ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract
                 && ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour));
             if (!engineType || f.IsInitOnly || (f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine") || !ReferenceEquals(f.GetValue(c), null))
@@ -305,6 +315,8 @@ public static class Prefab
             {
                 Component added = child.AddComponent(ft);
                 f.SetValue(c, added);
+                if (added is UnityEngine.UI.Button)
+                    new GameObject("Text", false).AddComponent<UnityEngine.UI.Text>().transform.SetParent(child.transform, false);
                 Fill(added, depth + 1);
             }
         }

@@ -10,7 +10,6 @@ namespace UnityEngine
         static string Line(object message) => (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace('\n', ' ');
 
         public static void Log(object message) { Console.WriteLine(Line(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + Line(message)); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + Line(message)); }
 
@@ -87,7 +86,6 @@ namespace UnityEngine
 
         // Screen and world share one plane here.
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 
     // Records what would play; there is no sound.
@@ -95,7 +93,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1f;
         public readonly List<AudioClip> played = new List<AudioClip>();
 
@@ -109,7 +106,6 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { played.Add(clip); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { played.Add(clip); }
     }
 
     // No physics: the host sends the OnTrigger...2D messages a physics engine would.

@@ -16,7 +16,6 @@ public class Object
     internal bool dying;
 
     public virtual string name { get { return objectName; } set { objectName = value; } }
-    public int GetInstanceID() => id;
     public override string ToString() => name + " (" + GetType().FullName + ")";
     public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
     public override int GetHashCode() => id;

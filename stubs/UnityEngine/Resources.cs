@@ -26,6 +26,8 @@ public static class Resources
     public static Object Load(string path, Type systemTypeInstance)
     {
         Object asset;
+        if (path == null)
+            return null;
         if (assets.TryGetValue(path, out asset) && asset != null && systemTypeInstance.IsInstanceOfType(asset))
             return asset;
         if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))

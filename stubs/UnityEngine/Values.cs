@@ -108,7 +108,6 @@ public struct Quaternion
             double ax = Math.Asin(Math.Max(-1.0, Math.Min(1.0, -m12)));
             return new Vector3(Degrees(ax), Degrees(Math.Atan2(m02, m22)), Degrees(Math.Atan2(m10, m11)));
         }
-        set { this = Euler(value); }
     }
 
     static float Degrees(double radians)
@@ -181,14 +180,10 @@ public static class ColorUtility
     static int Byte(float f) => (int)Math.Round(Mathf.Clamp01(f) * 255f);
 
     public static string ToHtmlStringRGB(Color c) => string.Format("{0:X2}{1:X2}{2:X2}", Byte(c.r), Byte(c.g), Byte(c.b));
-    public static string ToHtmlStringRGBA(Color c) => ToHtmlStringRGB(c) + Byte(c.a).ToString("X2");
 }
 
 public static class Mathf
 {
-    public static float Abs(float f) => Math.Abs(f);
-    public static float Min(float a, float b) => Math.Min(a, b);
-    public static float Max(float a, float b) => Math.Max(a, b);
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
