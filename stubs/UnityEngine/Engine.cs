@@ -42,15 +42,15 @@ public static class Engine
     }
 
     // Runs frames until no coroutine, Start call or web request is waiting; false when maxFrames was hit.
+    // A web request in flight is waited for (up to 10 s) before the next frame, as if it came back at once.
     public static bool RunUntilIdle(int maxFrames = 3000)
     {
         for (int i = 0; i < maxFrames; i++)
         {
             if (Idle())
                 return true;
+            SpinWait.SpinUntil(() => WWW.inFlight == 0, 10000);
             RunFrames(1);
-            if (WWW.inFlight > 0)
-                Thread.Sleep(5);
         }
         return Idle();
     }
