@@ -326,7 +326,7 @@ public class ServerWeb
 					isCheckCp = true;
 				}
 			}
-			if (!isCheckCp)
+			if (false)
 			{
 				var keyStr = WWW.EscapeURL(GameManager.Instance.stt.cp);
 				var key = "cp";
