@@ -326,7 +326,7 @@ public class ServerWeb
 					isCheckCp = true;
 				}
 			}
-			if (false)
+			if (!isCheckCp)
 			{
 				var keyStr = WWW.EscapeURL(GameManager.Instance.stt.cp);
 				var key = "cp";
