@@ -306,7 +306,8 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
 
         var pots = model.pots;
         // Each stored bet is replayed through OnBet, so after a refresh current again holds this
-        // user's bets.
+        // user's bets, and only those.
+        current.Clear();
         foreach (var p in pots)
         {
             foreach (var bet in p.info)

@@ -74,11 +74,12 @@ public class TableTests : IDisposable
         Assert.Equal("Hall", Application.loadedLevelName);
     }
 
-    // Only the user's own bets count, from the snapshot and from pushes, added per pot; the
-    // result makes them the history that rebet sends, and a round without bets leaves none.
+    // Only the user's own bets count, from the snapshot (a second one replaces them) and from
+    // pushes, added per pot; the result makes them the history that rebet sends, and a round without bets leaves none.
     [Fact]
     public void RebetSendsLastRoundsOwnBets()
     {
+        Game.Push(SNAPSHOT);
         Game.Push(SNAPSHOT);
         Game.Push(Bet("an", 100, 2));
         Game.Push(Bet("an", 50, 2));
