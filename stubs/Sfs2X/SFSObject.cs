@@ -10,26 +10,13 @@ using Sfs2X.Util;
 
 namespace Sfs2X.Entities.Data
 {
-    public enum SFSDataType
-    {
-        NULL, BOOL, BYTE, SHORT, INT, LONG, FLOAT, DOUBLE, UTF_STRING,
-        BOOL_ARRAY, BYTE_ARRAY, SHORT_ARRAY, INT_ARRAY, LONG_ARRAY, FLOAT_ARRAY, DOUBLE_ARRAY,
-        UTF_STRING_ARRAY, SFS_ARRAY, SFS_OBJECT
-    }
-
     public class SFSDataWrapper
     {
-        public int Type { get; private set; }
         public object Data { get; private set; }
 
-        public SFSDataWrapper(int type, object data)
+        public SFSDataWrapper(object data)
         {
-            Type = type;
             Data = data;
-        }
-
-        public SFSDataWrapper(SFSDataType type, object data) : this((int)type, data)
-        {
         }
     }
 
@@ -38,8 +25,6 @@ namespace Sfs2X.Entities.Data
         bool ContainsKey(string key);
         string[] GetKeys();
         SFSDataWrapper GetData(string key);
-        int Size();
-        void RemoveElement(string key);
         string ToJson();
 
         void PutByte(string key, byte val);
@@ -62,11 +47,8 @@ namespace Sfs2X.Entities.Data
 
         byte GetByte(string key);
         bool GetBool(string key);
-        short GetShort(string key);
         int GetInt(string key);
         long GetLong(string key);
-        float GetFloat(string key);
-        double GetDouble(string key);
         string GetUtfString(string key);
         ISFSObject GetSFSObject(string key);
         ISFSArray GetSFSArray(string key);
@@ -83,26 +65,9 @@ namespace Sfs2X.Entities.Data
     {
         int Size();
         object GetElementAt(int index);
-        ISFSObject GetSFSObject(int index);
-        string ToJson();
 
-        void AddByte(byte val);
-        void AddBool(bool val);
-        void AddShort(short val);
-        void AddInt(int val);
-        void AddLong(long val);
-        void AddFloat(float val);
-        void AddDouble(double val);
-        void AddUtfString(string val);
         void AddSFSObject(ISFSObject val);
-        void AddSFSArray(ISFSArray val);
         void AddByteArray(ByteArray val);
-        void AddBoolArray(bool[] val);
-        void AddShortArray(short[] val);
-        void AddIntArray(int[] val);
-        void AddLongArray(long[] val);
-        void AddDoubleArray(double[] val);
-        void AddUtfStringArray(string[] val);
     }
 
     public class SFSObject : ISFSObject
@@ -122,9 +87,9 @@ namespace Sfs2X.Entities.Data
             }
         }
 
-        private void Put(string key, SFSDataType type, object val)
+        private void Put(string key, object val)
         {
-            data[key] = new SFSDataWrapper(type, val);
+            data[key] = new SFSDataWrapper(val);
         }
 
         private object Get(string key)
@@ -135,8 +100,6 @@ namespace Sfs2X.Entities.Data
 
         public bool ContainsKey(string key) { return data.ContainsKey(key); }
         public string[] GetKeys() { return new List<string>(data.Keys).ToArray(); }
-        public int Size() { return data.Count; }
-        public void RemoveElement(string key) { data.Remove(key); }
         public string ToJson() { return SFSJson.Write(this); }
 
         public SFSDataWrapper GetData(string key)
@@ -145,31 +108,28 @@ namespace Sfs2X.Entities.Data
             return data.TryGetValue(key, out wrapper) ? wrapper : null;
         }
 
-        public void PutByte(string key, byte val) { Put(key, SFSDataType.BYTE, val); }
-        public void PutBool(string key, bool val) { Put(key, SFSDataType.BOOL, val); }
-        public void PutShort(string key, short val) { Put(key, SFSDataType.SHORT, val); }
-        public void PutInt(string key, int val) { Put(key, SFSDataType.INT, val); }
-        public void PutLong(string key, long val) { Put(key, SFSDataType.LONG, val); }
-        public void PutFloat(string key, float val) { Put(key, SFSDataType.FLOAT, val); }
-        public void PutDouble(string key, double val) { Put(key, SFSDataType.DOUBLE, val); }
-        public void PutUtfString(string key, string val) { Put(key, SFSDataType.UTF_STRING, val); }
-        public void PutSFSObject(string key, ISFSObject val) { Put(key, SFSDataType.SFS_OBJECT, val); }
-        public void PutSFSArray(string key, ISFSArray val) { Put(key, SFSDataType.SFS_ARRAY, val); }
-        public void PutByteArray(string key, ByteArray val) { Put(key, SFSDataType.BYTE_ARRAY, val); }
-        public void PutBoolArray(string key, bool[] val) { Put(key, SFSDataType.BOOL_ARRAY, val); }
-        public void PutShortArray(string key, short[] val) { Put(key, SFSDataType.SHORT_ARRAY, val); }
-        public void PutIntArray(string key, int[] val) { Put(key, SFSDataType.INT_ARRAY, val); }
-        public void PutLongArray(string key, long[] val) { Put(key, SFSDataType.LONG_ARRAY, val); }
-        public void PutDoubleArray(string key, double[] val) { Put(key, SFSDataType.DOUBLE_ARRAY, val); }
-        public void PutUtfStringArray(string key, string[] val) { Put(key, SFSDataType.UTF_STRING_ARRAY, val); }
+        public void PutByte(string key, byte val) { Put(key, val); }
+        public void PutBool(string key, bool val) { Put(key, val); }
+        public void PutShort(string key, short val) { Put(key, val); }
+        public void PutInt(string key, int val) { Put(key, val); }
+        public void PutLong(string key, long val) { Put(key, val); }
+        public void PutFloat(string key, float val) { Put(key, val); }
+        public void PutDouble(string key, double val) { Put(key, val); }
+        public void PutUtfString(string key, string val) { Put(key, val); }
+        public void PutSFSObject(string key, ISFSObject val) { Put(key, val); }
+        public void PutSFSArray(string key, ISFSArray val) { Put(key, val); }
+        public void PutByteArray(string key, ByteArray val) { Put(key, val); }
+        public void PutBoolArray(string key, bool[] val) { Put(key, val); }
+        public void PutShortArray(string key, short[] val) { Put(key, val); }
+        public void PutIntArray(string key, int[] val) { Put(key, val); }
+        public void PutLongArray(string key, long[] val) { Put(key, val); }
+        public void PutDoubleArray(string key, double[] val) { Put(key, val); }
+        public void PutUtfStringArray(string key, string[] val) { Put(key, val); }
 
         public byte GetByte(string key) { return unchecked((byte)SFSConvert.ToLong(Get(key))); }
         public bool GetBool(string key) { return SFSConvert.ToBool(Get(key)); }
-        public short GetShort(string key) { return unchecked((short)SFSConvert.ToLong(Get(key))); }
         public int GetInt(string key) { return unchecked((int)SFSConvert.ToLong(Get(key))); }
         public long GetLong(string key) { return SFSConvert.ToLong(Get(key)); }
-        public float GetFloat(string key) { return (float)SFSConvert.ToDouble(Get(key)); }
-        public double GetDouble(string key) { return SFSConvert.ToDouble(Get(key)); }
         public string GetUtfString(string key) { return SFSConvert.ToStr(Get(key)); }
         public SFSObject GetSFSObject(string key) { return Get(key) as SFSObject; }
         public SFSArray GetSFSArray(string key) { return Get(key) as SFSArray; }
@@ -193,34 +153,16 @@ namespace Sfs2X.Entities.Data
             return new SFSArray();
         }
 
-        private void Add(SFSDataType type, object val)
+        private void Add(object val)
         {
-            items.Add(new SFSDataWrapper(type, val));
+            items.Add(new SFSDataWrapper(val));
         }
 
         public int Size() { return items.Count; }
         public object GetElementAt(int index) { return items[index].Data; }
-        public SFSObject GetSFSObject(int index) { return items[index].Data as SFSObject; }
-        ISFSObject ISFSArray.GetSFSObject(int index) { return GetSFSObject(index); }
-        public string ToJson() { return SFSJson.Write(this); }
 
-        public void AddByte(byte val) { Add(SFSDataType.BYTE, val); }
-        public void AddBool(bool val) { Add(SFSDataType.BOOL, val); }
-        public void AddShort(short val) { Add(SFSDataType.SHORT, val); }
-        public void AddInt(int val) { Add(SFSDataType.INT, val); }
-        public void AddLong(long val) { Add(SFSDataType.LONG, val); }
-        public void AddFloat(float val) { Add(SFSDataType.FLOAT, val); }
-        public void AddDouble(double val) { Add(SFSDataType.DOUBLE, val); }
-        public void AddUtfString(string val) { Add(SFSDataType.UTF_STRING, val); }
-        public void AddSFSObject(ISFSObject val) { Add(SFSDataType.SFS_OBJECT, val); }
-        public void AddSFSArray(ISFSArray val) { Add(SFSDataType.SFS_ARRAY, val); }
-        public void AddByteArray(ByteArray val) { Add(SFSDataType.BYTE_ARRAY, val); }
-        public void AddBoolArray(bool[] val) { Add(SFSDataType.BOOL_ARRAY, val); }
-        public void AddShortArray(short[] val) { Add(SFSDataType.SHORT_ARRAY, val); }
-        public void AddIntArray(int[] val) { Add(SFSDataType.INT_ARRAY, val); }
-        public void AddLongArray(long[] val) { Add(SFSDataType.LONG_ARRAY, val); }
-        public void AddDoubleArray(double[] val) { Add(SFSDataType.DOUBLE_ARRAY, val); }
-        public void AddUtfStringArray(string[] val) { Add(SFSDataType.UTF_STRING_ARRAY, val); }
+        public void AddSFSObject(ISFSObject val) { Add(val); }
+        public void AddByteArray(ByteArray val) { Add(val); }
     }
 
     internal static class SFSConvert
@@ -284,27 +226,27 @@ namespace Sfs2X.Entities.Data
                         SFSDataWrapper value = Read(p.Value);
                         if (value.Data != null) obj.data[p.Name] = value;
                     }
-                    return new SFSDataWrapper(SFSDataType.SFS_OBJECT, obj);
+                    return new SFSDataWrapper(obj);
                 case JsonValueKind.Array:
                     SFSArray arr = new SFSArray();
                     foreach (JsonElement item in e.EnumerateArray())
                     {
                         arr.items.Add(Read(item));
                     }
-                    return new SFSDataWrapper(SFSDataType.SFS_ARRAY, arr);
+                    return new SFSDataWrapper(arr);
                 case JsonValueKind.Number:
                     int i;
                     long l;
-                    if (e.TryGetInt32(out i)) return new SFSDataWrapper(SFSDataType.INT, i);
-                    if (e.TryGetInt64(out l)) return new SFSDataWrapper(SFSDataType.LONG, l);
-                    return new SFSDataWrapper(SFSDataType.DOUBLE, e.GetDouble());
+                    if (e.TryGetInt32(out i)) return new SFSDataWrapper(i);
+                    if (e.TryGetInt64(out l)) return new SFSDataWrapper(l);
+                    return new SFSDataWrapper(e.GetDouble());
                 case JsonValueKind.String:
-                    return new SFSDataWrapper(SFSDataType.UTF_STRING, e.GetString());
+                    return new SFSDataWrapper(e.GetString());
                 case JsonValueKind.True:
                 case JsonValueKind.False:
-                    return new SFSDataWrapper(SFSDataType.BOOL, e.GetBoolean());
+                    return new SFSDataWrapper(e.GetBoolean());
                 default:
-                    return new SFSDataWrapper(SFSDataType.NULL, null);
+                    return new SFSDataWrapper(null);
             }
         }
 

@@ -90,11 +90,8 @@ namespace Sfs2X.Requests
 
     public class LeaveRoomRequest : IRequest
     {
-        public Room Room { get; private set; }
-
         public LeaveRoomRequest(Room room = null)
         {
-            Room = room;
         }
     }
 }
@@ -127,16 +124,7 @@ namespace Sfs2X.Util
 {
     public class ByteArray
     {
-        public byte[] Bytes { get; set; }
-
-        public int Length
-        {
-            get { return Bytes.Length; }
-        }
-
-        public ByteArray() : this(new byte[0])
-        {
-        }
+        public byte[] Bytes { get; }
 
         public ByteArray(byte[] data)
         {

@@ -170,7 +170,6 @@ public class IOSInAppPurchaseManager : ISN_Singleton<IOSInAppPurchaseManager>
     public void BuyProduct(string productId)
     {
         IOSStoreKitResult result = new IOSStoreKitResult(UM_InAppPurchaseManager.testAnswersPaid ? null : new ISN_Error(1, "Payment declined"));
-        result.ProductIdentifier = productId;
         if (result.IsSucceeded)
         {
             result.Receipt = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("test receipt " + productId));
@@ -208,7 +207,6 @@ public class ISN_Result
 
 public class IOSStoreKitResult : ISN_Result
 {
-    public string ProductIdentifier = string.Empty;
     public string Receipt = string.Empty;
 
     public IOSStoreKitResult(ISN_Error error) : base(error)
@@ -250,7 +248,7 @@ public class WP8InAppPurchasesManager
 
     public void Purchase(string productId)
     {
-        OnPurchaseFinished(new WP8PurchseResponce(productId, UM_InAppPurchaseManager.testAnswersPaid));
+        OnPurchaseFinished(new WP8PurchseResponce());
     }
 }
 
@@ -261,12 +259,4 @@ public class WP8_InAppsInitResult
 
 public class WP8PurchseResponce
 {
-    public string ProductId;
-    public bool IsSuccess;
-
-    public WP8PurchseResponce(string productId, bool success)
-    {
-        ProductId = productId;
-        IsSuccess = success;
-    }
 }

@@ -59,7 +59,5 @@ public class GP_AdvertisingIdLoadResult
 
 public enum AndroidDialogResult
 {
-    YES,
-    NO,
     CLOSED
 }

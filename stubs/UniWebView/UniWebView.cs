@@ -4,8 +4,7 @@ using UnityEngine;
 
 public enum UniWebViewOrientation
 {
-    Portrait,
-    LandScape
+    Portrait
 }
 
 public struct UniWebViewEdgeInsets

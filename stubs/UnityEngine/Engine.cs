@@ -65,24 +65,6 @@ public static class Engine
         return true;
     }
 
-    // Destroys every scene object and clears coroutines, time, PlayerPrefs and the recorded URLs and scene.
-    public static void Reset()
-    {
-        // OnDestroy may make new objects (a singleton asked for again), so a few passes.
-        for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
-            foreach (GameObject g in Roots)
-                Object.Destroy(g);
-        foreach (GameObject g in objects)
-            g.inScene = false;
-        objects.Clear();
-        coroutines.Clear();
-        Time.frameCount = 0;
-        PlayerPrefs.DeleteAll();
-        Application.openedURLs.Clear();
-        Application.loadedLevelName = "";
-        Input.mousePosition = Vector3.zero;
-    }
-
     static List<Behaviour> Behaviours()
     {
         var list = new List<Behaviour>();
@@ -166,29 +148,18 @@ public static class Engine
         }
     }
 
-    internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string invoke)
+    internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
     {
-        var c = new Coroutine { owner = owner, invoke = invoke };
+        var c = new Coroutine { owner = owner };
         c.stack.Push(routine);
         coroutines.Add(c);
         Step(c);
         return c;
     }
 
-    internal static void Later(float seconds, Action action)
-    {
-        StartRoutine(null, Wait(seconds, action), null);
-    }
-
-    static IEnumerator Wait(float seconds, Action action)
-    {
-        yield return new WaitForSeconds(seconds);
-        action();
-    }
-
     static bool Ready(Coroutine c)
     {
-        if (!ReferenceEquals(c.owner, null) && (c.owner.destroyed || (c.invoke == null && !c.owner.gameObject.activeInHierarchy)))
+        if (!ReferenceEquals(c.owner, null) && (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy))
         {
             c.done = true;
             return false;
@@ -252,20 +223,15 @@ public static class Time
     public static float time => (float)(frameCount * 0.1);
 }
 
-public class YieldInstruction { }
-
-public sealed class WaitForSeconds : YieldInstruction
+public sealed class WaitForSeconds
 {
     internal readonly float seconds;
     public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
-public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour owner;
-    internal string invoke;
     internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
     internal object wait;
     internal int frame;

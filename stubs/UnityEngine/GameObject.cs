@@ -13,7 +13,6 @@ public sealed class GameObject : Object
     internal bool inScene;
     readonly Transform tr;
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, true) { }
 
     public GameObject(string name, params Type[] components) : this(name, true)
@@ -67,8 +66,6 @@ public sealed class GameObject : Object
     }
 
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-    public Component[] GetComponents(Type type) => components.FindAll(type.IsInstanceOfType).ToArray();
-    public T[] GetComponents<T>() => Cast<T>(GetComponents(typeof(T)));
 
     public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
     {
@@ -114,14 +111,12 @@ public sealed class GameObject : Object
         return null;
     }
 
-    public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver); }
-    public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
-    public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
-    public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
+    public void SendMessage(string methodName) { Send(methodName, null, false); }
+    public void SendMessage(string methodName, object value) { Send(methodName, value, true); }
 
     // Calls the named method (private or public) on every MonoBehaviour of this object; an
     // IEnumerator result runs as a coroutine. Inactive objects get no messages, as in Unity.
-    void Send(string methodName, object value, bool hasArg, SendMessageOptions options)
+    void Send(string methodName, object value, bool hasArg)
     {
         if (!activeInHierarchy)
             return;
@@ -137,7 +132,7 @@ public sealed class GameObject : Object
             if (result is IEnumerator)
                 ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
         }
-        if (!received && options == SendMessageOptions.RequireReceiver)
+        if (!received)
             Debug.LogError("SendMessage " + methodName + " has no receiver!");
     }
 
@@ -194,18 +189,11 @@ public class Component : Object
     public Transform transform => go.transform;
     public override string name { get { return go != null ? go.name : ""; } set { go.name = value; } }
 
-    public Component GetComponent(Type type) => go.GetComponent(type);
     public T GetComponent<T>() => go.GetComponent<T>();
-    public T[] GetComponents<T>() => go.GetComponents<T>();
-    public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 
-    public void SendMessage(string methodName) { go.SendMessage(methodName); }
     public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-    public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-    public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 
     internal void Kill()
     {
@@ -262,37 +250,13 @@ public class MonoBehaviour : Behaviour
             Debug.LogError("Coroutine not started: " + (routine == null ? "no routine" : "'" + name + "' is inactive"));
             return null;
         }
-        return Engine.StartRoutine(this, routine, null);
-    }
-
-    public void StopCoroutine(Coroutine routine)
-    {
-        if (routine != null)
-            routine.done = true;
+        return Engine.StartRoutine(this, routine);
     }
 
     public void StopAllCoroutines()
     {
         foreach (Coroutine c in Engine.coroutines)
-            if (ReferenceEquals(c.owner, this) && c.invoke == null)
-                c.done = true;
-    }
-
-    public void Invoke(string methodName, float time)
-    {
-        Engine.StartRoutine(this, Later(methodName, time), methodName);
-    }
-
-    IEnumerator Later(string methodName, float time)
-    {
-        yield return new WaitForSeconds(time);
-        Engine.Call(this, methodName);
-    }
-
-    public void CancelInvoke()
-    {
-        foreach (Coroutine c in Engine.coroutines)
-            if (ReferenceEquals(c.owner, this) && c.invoke != null)
+            if (ReferenceEquals(c.owner, this))
                 c.done = true;
     }
 }

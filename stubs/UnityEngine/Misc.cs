@@ -6,11 +6,10 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        // One line per call: Log to stdout, warnings and errors to stderr.
+        // One line per call: Log to stdout, errors to stderr.
         static string Line(object message) => (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace('\n', ' ');
 
         public static void Log(object message) { Console.WriteLine(Line(message)); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + Line(message)); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + Line(message)); }
 
         public static void LogException(Exception e)
@@ -22,8 +21,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor,
-        WebGLPlayer, WSAPlayerX86, WSAPlayerX64, WSAPlayerARM, WP8Player
+        WindowsPlayer, IPhonePlayer, Android, WSAPlayerX86, WSAPlayerX64, WSAPlayerARM, WP8Player
     }
 
     public static class Application
@@ -37,11 +35,9 @@ namespace UnityEngine
             openedURLs.Add(url);
             Console.WriteLine("OpenURL: " + url);
         }
-
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
     }
 
-    // In memory only; Engine.Reset clears it.
+    // In memory only.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -52,16 +48,10 @@ namespace UnityEngine
             return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
         }
 
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static void SetString(string key, string value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Input
@@ -92,20 +82,14 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
         public readonly List<AudioClip> played = new List<AudioClip>();
-
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             played.Add(clip);
         }
 
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+        public void Stop() { }
     }
 
     // No physics: the host sends the OnTrigger...2D messages a physics engine would.
@@ -113,28 +97,20 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public float gravityScale = 1f;
-        public Vector2 velocity;
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
     }
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     // Records the scene name; objects stay.
     public static class SceneManager
     {
@@ -143,7 +119,5 @@ namespace UnityEngine.SceneManagement
             Application.loadedLevelName = sceneName;
             Console.WriteLine("LoadScene: " + sceneName);
         }
-
-        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName };
     }
 }

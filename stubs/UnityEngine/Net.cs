@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm over HttpClient (a self-signed certificate is trusted only from a loopback host).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Net.Security;
@@ -12,7 +11,7 @@ using System.Web;
 
 namespace UnityEngine;
 
-public class WWW : IDisposable
+public class WWW
 {
     static readonly HttpClient client = new HttpClient(new HttpClientHandler
     {
@@ -26,8 +25,6 @@ public class WWW : IDisposable
     Texture2D tex;
 
     public WWW(string url) : this(url, (byte[])null, null) { }
-    public WWW(string url, byte[] postData) : this(url, postData, null) { }
-    public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 
     // No post data makes a GET, any post data a POST.
     public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -99,8 +96,6 @@ public class WWW : IDisposable
 
     public static string EscapeURL(string s) => HttpUtility.UrlEncode(s);
     public static string UnEscapeURL(string s) => HttpUtility.UrlDecode(s);
-
-    public void Dispose() { }
 }
 
 public class WWWForm
@@ -108,7 +103,6 @@ public class WWWForm
     readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
     public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-    public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 
     // The url-encoded body: name=value pairs joined by '&'.
     public byte[] data

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the base Object ("destroyed equals null"), Destroy, Instantiate, Find, attributes.
+// Stand-in for the Unity engine: the base Object ("destroyed equals null"), Destroy, Instantiate, attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,36 +25,22 @@ public class Object
     public static bool operator !=(Object a, Object b) => !(a == b);
     public static implicit operator bool(Object o) => !Dead(o);
 
-    public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-    public static void Destroy(Object obj, float t)
+    public static void Destroy(Object obj)
     {
         if (Dead(obj) || obj.dying)
             return;
-        if (t > 0f)
-        {
-            Engine.Later(t, () => Destroy(obj));
-            return;
-        }
         obj.dying = true;
         obj.DestroyNow();
     }
-
-    public static void DestroyImmediate(Object obj) { Destroy(obj, 0f); }
 
     internal virtual void DestroyNow() { destroyed = true; }
 
     // Scene loading never unloads objects here, so there is nothing to keep.
     public static void DontDestroyOnLoad(Object target) { }
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
+    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
 
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, position, rotation, null);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, true, position, rotation);
-
-    static Object Clone(Object original, Transform parent, bool worldPositionStays, bool place = false, Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
+    static Object Clone(Object original)
     {
         if (Dead(original))
             throw new ArgumentException("The Object you want to instantiate is null.");
@@ -74,13 +60,6 @@ public class Object
             if (pair.Key is Component && !(pair.Key is Transform))
                 CopyFields((Component)pair.Key, (Component)pair.Value, map);
         root.name = source.name + "(Clone)";
-        if (parent != null)
-            root.transform.SetParent(parent, worldPositionStays);
-        if (place)
-        {
-            root.transform.position = position;
-            root.transform.rotation = rotation;
-        }
         Engine.Enter(root);
         Engine.Refresh(root);
         return (Object)map[original];
@@ -113,14 +92,14 @@ public class Object
         return copy;
     }
 
-    // Copies what Unity would serialize: public or [SerializeField] fields of serializable types.
+    // Copies what Unity would serialize: public fields of serializable types.
     static void CopyFields(Component from, Component to, Dictionary<object, object> map)
     {
         for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !f.IsPublic || !Serializable(f.FieldType))
                     continue;
                 f.SetValue(to, CopyValue(f.GetValue(from), map));
             }
@@ -167,37 +146,7 @@ public class Object
         }
         return v;
     }
-
-    public static Object[] FindObjectsOfType(Type type)
-    {
-        var found = new List<Object>();
-        foreach (GameObject g in Engine.objects.ToArray())
-        {
-            if (!g.activeInHierarchy)
-                continue;
-            if (type.IsInstanceOfType(g))
-                found.Add(g);
-            foreach (Component c in g.components)
-                if (type.IsInstanceOfType(c))
-                    found.Add(c);
-        }
-        return found.ToArray();
-    }
-
-    public static Object FindObjectOfType(Type type)
-    {
-        Object[] found = FindObjectsOfType(type);
-        return found.Length > 0 ? found[0] : null;
-    }
-
-    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-    public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
 }
-
-public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 [AttributeUsage(AttributeTargets.Field)]
 public sealed class HideInInspector : Attribute { }
-
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class SerializeField : Attribute { }

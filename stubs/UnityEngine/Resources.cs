@@ -20,7 +20,6 @@ public static class Resources
     }
 
     public static Object Load(string path) => Load(path, typeof(Object));
-    public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
     // A registered asset first, else a text file under Resources/ beside the build (any extension), else null.
     public static Object Load(string path, Type systemTypeInstance)
@@ -49,12 +48,9 @@ public class TextAsset : Object
 {
     readonly byte[] data;
 
-    public TextAsset() : this("") { }
-    public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
     internal TextAsset(byte[] data) { this.data = data; }
 
     public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-    public byte[] bytes => data;
 }
 
 public class ScriptableObject : Object
@@ -105,10 +101,6 @@ public class Sprite : Object
     public Texture2D texture;
 }
 
-public class Font : Object
-{
-    public Font() { }
-    public Font(string name) { this.name = name; }
-}
+public class Font : Object { }
 
 public class AudioClip : Object { }

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform and RectTransform (a plain tree; world position is the sum of local positions).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Transform parentTransform;
     internal readonly List<Transform> children = new List<Transform>();
@@ -80,7 +79,6 @@ public class Transform : Component, IEnumerable
     }
 
     public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-    public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
     // A direct child by name, or a path of names such as "a/b".
     public Transform Find(string n)
@@ -97,8 +95,6 @@ public class Transform : Component, IEnumerable
 
     public Transform FindChild(string n) => Find(n);
 
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
     internal virtual void CopyFrom(Transform o)
     {
         localPosition = o.localPosition;
@@ -109,17 +105,8 @@ public class Transform : Component, IEnumerable
 
 public class RectTransform : Transform
 {
-    public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
     public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-    public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
     public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-
-    // With the anchors and pivot at the centre (the default) this is the local x and y.
-    public Vector2 anchoredPosition
-    {
-        get { return new Vector2(localPosition.x, localPosition.y); }
-        set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-    }
 
     internal override void CopyFrom(Transform o)
     {
@@ -127,9 +114,7 @@ public class RectTransform : Transform
         var r = o as RectTransform;
         if (r == null)
             return;
-        anchorMin = r.anchorMin;
         anchorMax = r.anchorMax;
-        pivot = r.pivot;
         sizeDelta = r.sizeDelta;
     }
 }

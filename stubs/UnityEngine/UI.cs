@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UI components, UnityEvent and the event-system interfaces (data only, no drawing or input).
+// Stand-in for the Unity engine: UI components, UnityEvent and UIBehaviour (data only, no drawing or input).
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -6,13 +6,10 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> calls = new List<Delegate>();
-
-        public void RemoveAllListeners() { calls.Clear(); }
     }
 
     public class UnityEvent : UnityEventBase
@@ -26,18 +23,6 @@ namespace UnityEngine.Events
                 ((UnityAction)d)();
         }
     }
-
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (Delegate d in calls.ToArray())
-                ((UnityAction<T0>)d)(arg0);
-        }
-    }
 }
 
 namespace UnityEngine.EventSystems
@@ -47,17 +32,6 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() => isActiveAndEnabled;
         public bool IsDestroyed() => this == null;
     }
-
-    public class BaseEventData { }
-
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-    }
-
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -73,16 +47,13 @@ namespace UnityEngine.UI
         public virtual void SetNativeSize() { }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
@@ -94,7 +65,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
 
@@ -107,29 +78,14 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour
     {
-        public bool showMaskGraphic = true;
     }
 
-    public class Selectable : UIBehaviour
+    public class Button : UIBehaviour
     {
-        public bool interactable = true;
+        public UnityEvent onClick = new UnityEvent();
     }
 
-    public class Button : Selectable, IPointerClickHandler
-    {
-        public class ButtonClickedEvent : UnityEvent { }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-        // A click reaches the listeners only on an active, enabled and interactable button.
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && interactable)
-                onClick.Invoke();
-        }
-    }
-
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
         public string text = "";
     }

@@ -8,17 +8,12 @@ public class iTween : MonoBehaviour
     public enum EaseType
     {
         linear,
-        easeOutSine,
-        easeInQuart,
-        easeInOutQuad,
-        easeInOutBack
+        easeOutSine
     }
 
     public enum LoopType
     {
-        none,
-        loop,
-        pingPong
+        loop
     }
 
     private string kind;
