@@ -28,12 +28,6 @@ public class RechargeTypeItem : MonoBehaviour
         }
         this.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
         {
-            // The in-app entry requests products through 184 and does not open a window here.
-            if ("ui_recharge_inapp".Equals(rechargeView))
-            {
-                MVC.entrance.gate.Gate.instance.sendNotification(184);
-                return;
-            }
             if (!string.IsNullOrEmpty(this.rechargeView))
             {
                 UIManager.Instance.openWindow(this.rechargeView);

@@ -94,7 +94,7 @@ public class RechargeTests : IDisposable
     {
         Game.Login("pay_iap");
         Game.Open("ui_recharge");
-        Game.Open("ui_recharge_inapp");
+        Assert.True(Game.Click("btn_inapp"));
         Assert.Equal(new List<string> { "20,000 VND 200,000", "50,000 VND 500,000", "100,000 VND 1,000,000" }, Shown.Rows("ui_recharge_inapp/grid"));
         Assert.True(Game.Click("product"));
         Assert.Equal("Thanh toán không thành công!", Shown.Message());

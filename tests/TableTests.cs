@@ -72,6 +72,8 @@ public class TableTests : IDisposable
         Game.Click("ui_confirm/btnOK");
         Assert.Equal(new[] { "LeaveRoom" }, Game.Sent());
         Assert.Equal("Hall", Application.loadedLevelName);
+        Assert.Null(Game.Find("XocDia"));
+        Assert.NotNull(Game.Find("Hall/user_info"));
     }
 
     // Only the user's own bets count, from the snapshot (a second one replaces them) and from

@@ -6,6 +6,7 @@ using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Host
@@ -38,17 +39,14 @@ namespace Host
         }
 
         /// <summary>
-        /// Sets the session as a login screen would, with the account data from the server.
+        /// Does what a login screen would: sets the user name and token, lets the account reply
+        /// fill the rest of the session, then loads the Hall.
         /// </summary>
         public static void Login(string user)
         {
             Start();
             UserInfo info = new UserInfo();
             info.username = user;
-            info.displayName = user;
-            info.fullName = user;
-            info.money = 100000;
-            info.level = 1;
             Singleton<GameManager>.Instance.userInfo = info;
             string token = "token-" + user;
             info.accessToken = token;
@@ -67,6 +65,8 @@ namespace Host
                     Singleton<GameManager>.Instance.userInfo = full;
                 }
             }, query);
+            Settle();
+            Singleton<GameManager>.Instance.LoadLevel(ESceneName.Hall);
             Settle();
         }
 
@@ -89,8 +89,7 @@ namespace Host
         public static void LoadTable()
         {
             Start();
-            GameObject table = Object.Instantiate(Resources.Load(Prefabs.TABLE) as GameObject);
-            table.name = "XocDia";
+            SceneManager.LoadScene("XocDia");
             Settle();
         }
 

@@ -8,7 +8,8 @@ namespace Host
 {
     /// <summary>
     /// The prefabs Unity's editor would hold: one per window in Ui_Path, the seat chat bubble and
-    /// the Xoc Dia table. The builder fills the views' fields; the rest is set here.
+    /// the scenes (the Xoc Dia table, Hall, Lobby). The builder fills the views' fields; the rest
+    /// is set here.
     /// </summary>
     public static class Prefabs
     {
@@ -59,6 +60,8 @@ namespace Host
             Resources.Register(TABLE, XocDia());
 
             Resources.Register(USER_INFO, UserInfo());
+            Resources.Register("Scenes/Hall", Scene("Hall"));
+            Resources.Register("Scenes/Lobby", Scene("Lobby"));
 
             Mail(views["ui_mail"].GetComponent<MessageView>());
             Card(views["ui_recharge_card"].GetComponent<RechargeCardView>());
@@ -200,6 +203,16 @@ namespace Host
             UserInfoView view = header.GetComponent<UserInfoView>();
             Prefab.Build<RawImage>("RawImg").transform.SetParent(view.avtWinphone.transform, false);
             return header;
+        }
+
+        /// <summary>
+        /// A hall or lobby scene: its header; the scene's other parts are not in these scripts.
+        /// </summary>
+        static GameObject Scene(string name)
+        {
+            GameObject scene = Prefab.Build(name);
+            UserInfo().transform.SetParent(scene.transform, false);
+            return scene;
         }
 
         static GameObject Panel(Transform parent, string name, params GameObject[] parts)

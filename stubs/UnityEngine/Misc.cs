@@ -111,13 +111,21 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    // Records the scene name; objects stay.
+    // Destroys what the last scene load brought and brings the scene registered under
+    // "Scenes/<name>", if any; objects made outside a scene load stay.
     public static class SceneManager
     {
+        static GameObject loaded;
+
         public static void LoadScene(string sceneName)
         {
+            Object.Destroy(loaded);
             Application.loadedLevelName = sceneName;
             Console.WriteLine("LoadScene: " + sceneName);
+            GameObject scene = Resources.Load("Scenes/" + sceneName) as GameObject;
+            loaded = scene != null ? Object.Instantiate(scene) : null;
+            if (loaded != null)
+                loaded.name = sceneName;
         }
     }
 }

@@ -35,7 +35,7 @@ public class Object
 
     internal virtual void DestroyNow() { destroyed = true; }
 
-    // Scene loading never unloads objects here, so there is nothing to keep.
+    // Scene loading unloads only what the last scene load brought, so there is nothing to keep.
     public static void DontDestroyOnLoad(Object target) { }
 
     public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
