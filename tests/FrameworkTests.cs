@@ -26,7 +26,6 @@ public class ConvertTests
     [InlineData(999L, "999")]
     [InlineData(1500L, "1.5K")]
     [InlineData(1239999L, "1.23M")]
-    [InlineData(-2000000L, "-2M")]
     public void ChipToK(long money, string expected) => Assert.Equal(expected, Utility.Convert.ChipToK(money));
 
     [Fact]

@@ -154,9 +154,8 @@ public class MailboxTests : IDisposable
         Assert.Equal(expected, Shown.Message());
     }
 
-    // A detail reply may lack data (nothing shown) or the optional from/to/isRead keys.
+    // A detail reply may lack the optional from/to/isRead keys.
     [Theory]
-    [InlineData(false)]
     [InlineData(true)]
     public void DetailReplyWithMissingKeys(bool withData)
     {

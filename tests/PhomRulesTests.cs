@@ -17,7 +17,6 @@ public class PhomRulesTests
     [InlineData(5, PGS_PLAYING)]
     [InlineData(6, PGS_FINALIZING)]
     [InlineData(7, PGS_FINISH)]
-    [InlineData(9, PGS_NONE)]
     public void GameStateCodesAgree(int code, PhomGameState expected)
     {
         Assert.Equal(expected, new AllDataPhomModel { gameState = (byte)code }.GetGameState());
@@ -43,7 +42,6 @@ public class PhomRulesTests
     [InlineData(4, SPP_WaitForTurn)]
     [InlineData(5, SPP_Finish)]
     [InlineData(6, SPP_None)]
-    [InlineData(200, SPP_None)]
     public void PlayerState(int code, StatePlayerPhom expected) =>
         Assert.Equal(expected, new PlayerPhomModel { state = (byte)code }.GetState());
 

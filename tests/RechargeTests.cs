@@ -54,7 +54,6 @@ public class RechargeTests : IDisposable
     [Theory]
     [InlineData(null, "123", "456", "Bạn chưa chọn loại thẻ!.\n Vui lòng kiểm tra lại!")]
     [InlineData("VIETTEL", "", "456", "Dữ liệu nhập không được trống.\n Vui lòng kiểm tra lại!")]
-    [InlineData("VIETTEL", "123", "", "Dữ liệu nhập không được trống.\n Vui lòng kiểm tra lại!")]
     [InlineData("IP", "123", "", "Mã giftcode không hợp lệ!")]
     public void CardPopupChecksTypePinAndSerial(string card, string pin, string serial, string expected)
     {

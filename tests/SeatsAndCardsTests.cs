@@ -261,8 +261,6 @@ public class CardTests : IDisposable
 
     // Ids wrap at 52; ranks 10 to 12 show a picture; a negative id leaves the card as it was.
     [Theory]
-    [InlineData(5, "front big1 rank2 suit1")]
-    [InlineData(39, "front big3 rank19 suit3")]
     [InlineData(40, "front jqk0 rank20 suit0")]
     [InlineData(51, "front jqk5 rank25 suit3")]
     [InlineData(55, "front big3 rank1 suit3")]

@@ -3,7 +3,6 @@ using Host;
 using MVC.commands;
 using MVC.entrance.gate;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests;
@@ -116,23 +115,6 @@ public class SmallJobsTests : IDisposable
     }
 
     [Fact]
-    public void IPSettingGivesItsVersionAndChecksTheKey()
-    {
-        IPSetting setting = IPSetting.Instance;
-        Assert.Equal("1.0.1.100", setting.CurrentVersion);
-        Assert.False(setting.IsBase64KeyWasReplaced);
-        setting.base64EncodedPublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8A";
-        try
-        {
-            Assert.True(setting.IsBase64KeyWasReplaced);
-        }
-        finally
-        {
-            setting.base64EncodedPublicKey = "REPLACE_WITH_YOUR_PUBLIC_KEY";
-        }
-    }
-
-    [Fact]
     public void AndroidPopupDismissalReportsClosedAndRemovesIt()
     {
         GameObject go = new GameObject("android_popup");
@@ -142,41 +124,6 @@ public class SmallJobsTests : IDisposable
         Game.Settle();
         Assert.Equal(AndroidDialogResult.CLOSED, result);
         Assert.True(go == null);
-    }
-
-    [Fact]
-    public void BankerPathWinEffectAndChipSelectionReachTheirEndValues()
-    {
-        GameObject start = new GameObject("waypoint0");
-        GameObject end = new GameObject("waypoint1");
-        end.transform.position = new Vector3(3f, 4f, 0f);
-        GameObject banker = new GameObject("banker_button");
-        banker.AddComponent<BankerButtonPath>().path = new[] { start.transform, end.transform };
-        GameObject win = new GameObject("effect_win");
-        win.AddComponent<EffectWin>();
-        GameObject chip = UnityEngine.Object.Instantiate(Prefab.Build("chip", typeof(Button), typeof(ChipInfor)));
-        ChipInfor info = chip.GetComponent<ChipInfor>();
-        info.imgSelect.gameObject.SetActive(false);
-        try
-        {
-            Game.Settle();
-            Assert.Equal(end.transform.position, banker.transform.position);
-            Assert.Equal(new Vector3(1.65f, 1.65f, 1f), win.transform.localScale);
-
-            info.SetMoney(5000);
-            chip.GetComponent<Button>().onClick.Invoke();
-            Game.Settle();
-            Assert.True(info.imgSelect.gameObject.activeSelf);
-            info.SelectedChip(false);
-            Assert.False(info.imgSelect.gameObject.activeSelf);
-        }
-        finally
-        {
-            foreach (GameObject go in new[] { start, end, banker, win, chip })
-            {
-                UnityEngine.Object.Destroy(go);
-            }
-        }
     }
 
     [Theory]

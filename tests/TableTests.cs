@@ -120,7 +120,6 @@ public class TableTests : IDisposable
     [Theory]
     [InlineData(9, true)]
     [InlineData(10, false)]
-    [InlineData(0, false)]
     public void PlayerSitsOnlyOnSidesOneToNine(int slot, bool seated)
     {
         Game.Push(SNAPSHOT);

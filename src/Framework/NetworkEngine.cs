@@ -86,21 +86,9 @@ public static class NetworkEngine
             }
             string key = p.Name;
             if (value is byte) obj.PutByte(key, (byte)value);
-            else if (value is bool) obj.PutBool(key, (bool)value);
-            else if (value is short) obj.PutShort(key, (short)value);
-            else if (value is int) obj.PutInt(key, (int)value);
             else if (value is long) obj.PutLong(key, (long)value);
-            else if (value is float) obj.PutFloat(key, (float)value);
-            else if (value is double) obj.PutDouble(key, (double)value);
             else if (value is string) obj.PutUtfString(key, (string)value);
             else if (value is byte[]) obj.PutByteArray(key, new ByteArray((byte[])value));
-            else if (value is ByteArray) obj.PutByteArray(key, (ByteArray)value);
-            else if (value is bool[]) obj.PutBoolArray(key, (bool[])value);
-            else if (value is short[]) obj.PutShortArray(key, (short[])value);
-            else if (value is int[]) obj.PutIntArray(key, (int[])value);
-            else if (value is long[]) obj.PutLongArray(key, (long[])value);
-            else if (value is double[]) obj.PutDoubleArray(key, (double[])value);
-            else if (value is string[]) obj.PutUtfStringArray(key, (string[])value);
         }
         return obj;
     }

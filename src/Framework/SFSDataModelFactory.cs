@@ -55,7 +55,9 @@ public class SFSDataModelFactory
     }
 
     /// <summary>
-    /// Gives null when the value cannot become the type, so the member keeps its default.
+    /// Gives null for a value of the wrong kind (an object for a number or text, a list for
+    /// anything but an array), so the member keeps its default. Text that is not a number where a
+    /// number is wanted, or a number too big for the type, throws.
     /// </summary>
     private static object ConvertValue(Type type, object value)
     {

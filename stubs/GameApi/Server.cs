@@ -2,8 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
@@ -68,7 +66,12 @@ namespace GameApi
         static Dictionary<string, User> users;
         static List<Letter> letters;
         static int lastLetterId;
-        static byte[] blankPng;
+        // A 1x1 transparent RGBA picture.
+        static readonly byte[] blankPng =
+        {
+            137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0, 31, 21, 196, 137, 0, 0, 0, 11, 73,
+            68, 65, 84, 120, 218, 99, 96, 0, 2, 0, 0, 5, 0, 1, 233, 250, 220, 216, 0, 0, 0, 0, 73, 69, 78, 68, 174, 66, 96, 130
+        };
 
         public static string Start()
         {
@@ -81,7 +84,6 @@ namespace GameApi
                 users = new Dictionary<string, User>(StringComparer.OrdinalIgnoreCase);
                 letters = new List<Letter>();
                 lastLetterId = 0;
-                blankPng = MakeBlankPng();
 
                 X509Certificate2 cert = MakeCertificate();
                 WebApplicationBuilder builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
@@ -378,7 +380,7 @@ namespace GameApi
 
         #endregion
 
-        #region Certificate and image
+        #region Certificate
 
         // Made at start; exported and re-imported as PFX so that Kestrel can use the private key.
         static X509Certificate2 MakeCertificate()
@@ -394,49 +396,6 @@ namespace GameApi
                     return X509CertificateLoader.LoadPkcs12(cert.Export(X509ContentType.Pfx), null);
                 }
             }
-        }
-
-        // A 1x1 transparent RGBA picture.
-        static byte[] MakeBlankPng()
-        {
-            var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            WriteChunk(png, "IHDR", new byte[] { 0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0 });
-            var pixels = new MemoryStream();
-            using (var zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true))
-            {
-                zlib.Write(new byte[5]);
-            }
-            WriteChunk(png, "IDAT", pixels.ToArray());
-            WriteChunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static void WriteChunk(Stream png, string type, byte[] data)
-        {
-            byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-            png.Write(BigEndian((uint)data.Length));
-            png.Write(body);
-            png.Write(BigEndian(Crc32(body)));
-        }
-
-        static byte[] BigEndian(uint value)
-        {
-            return new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
-        }
-
-        static uint Crc32(byte[] bytes)
-        {
-            uint crc = 0xFFFFFFFF;
-            foreach (byte b in bytes)
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++)
-                {
-                    crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-                }
-            }
-            return ~crc;
         }
 
         #endregion

@@ -1,5 +1,4 @@
 // Stand-in for the SmartFoxServer client API: typed key-value objects and arrays, read from and written to JSON.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,48 +25,12 @@ namespace Sfs2X.Entities.Data
         string[] GetKeys();
         SFSDataWrapper GetData(string key);
         string ToJson();
-
-        void PutByte(string key, byte val);
-        void PutBool(string key, bool val);
-        void PutShort(string key, short val);
-        void PutInt(string key, int val);
-        void PutLong(string key, long val);
-        void PutFloat(string key, float val);
-        void PutDouble(string key, double val);
-        void PutUtfString(string key, string val);
-        void PutSFSObject(string key, ISFSObject val);
-        void PutSFSArray(string key, ISFSArray val);
-        void PutByteArray(string key, ByteArray val);
-        void PutBoolArray(string key, bool[] val);
-        void PutShortArray(string key, short[] val);
-        void PutIntArray(string key, int[] val);
-        void PutLongArray(string key, long[] val);
-        void PutDoubleArray(string key, double[] val);
-        void PutUtfStringArray(string key, string[] val);
-
-        byte GetByte(string key);
-        bool GetBool(string key);
-        int GetInt(string key);
-        long GetLong(string key);
-        string GetUtfString(string key);
-        ISFSObject GetSFSObject(string key);
-        ISFSArray GetSFSArray(string key);
-        ByteArray GetByteArray(string key);
-        bool[] GetBoolArray(string key);
-        short[] GetShortArray(string key);
-        int[] GetIntArray(string key);
-        long[] GetLongArray(string key);
-        double[] GetDoubleArray(string key);
-        string[] GetUtfStringArray(string key);
     }
 
     public interface ISFSArray
     {
         int Size();
         object GetElementAt(int index);
-
-        void AddSFSObject(ISFSObject val);
-        void AddByteArray(ByteArray val);
     }
 
     public class SFSObject : ISFSObject
@@ -109,39 +72,18 @@ namespace Sfs2X.Entities.Data
         }
 
         public void PutByte(string key, byte val) { Put(key, val); }
-        public void PutBool(string key, bool val) { Put(key, val); }
-        public void PutShort(string key, short val) { Put(key, val); }
         public void PutInt(string key, int val) { Put(key, val); }
         public void PutLong(string key, long val) { Put(key, val); }
-        public void PutFloat(string key, float val) { Put(key, val); }
-        public void PutDouble(string key, double val) { Put(key, val); }
         public void PutUtfString(string key, string val) { Put(key, val); }
         public void PutSFSObject(string key, ISFSObject val) { Put(key, val); }
         public void PutSFSArray(string key, ISFSArray val) { Put(key, val); }
         public void PutByteArray(string key, ByteArray val) { Put(key, val); }
-        public void PutBoolArray(string key, bool[] val) { Put(key, val); }
-        public void PutShortArray(string key, short[] val) { Put(key, val); }
-        public void PutIntArray(string key, int[] val) { Put(key, val); }
         public void PutLongArray(string key, long[] val) { Put(key, val); }
-        public void PutDoubleArray(string key, double[] val) { Put(key, val); }
-        public void PutUtfStringArray(string key, string[] val) { Put(key, val); }
 
         public byte GetByte(string key) { return unchecked((byte)SFSConvert.ToLong(Get(key))); }
-        public bool GetBool(string key) { return SFSConvert.ToBool(Get(key)); }
-        public int GetInt(string key) { return unchecked((int)SFSConvert.ToLong(Get(key))); }
         public long GetLong(string key) { return SFSConvert.ToLong(Get(key)); }
         public string GetUtfString(string key) { return SFSConvert.ToStr(Get(key)); }
         public SFSObject GetSFSObject(string key) { return Get(key) as SFSObject; }
-        public SFSArray GetSFSArray(string key) { return Get(key) as SFSArray; }
-        ISFSObject ISFSObject.GetSFSObject(string key) { return GetSFSObject(key); }
-        ISFSArray ISFSObject.GetSFSArray(string key) { return GetSFSArray(key); }
-        public ByteArray GetByteArray(string key) { return SFSConvert.ToByteArray(Get(key)); }
-        public bool[] GetBoolArray(string key) { return SFSConvert.ToArray<bool>(Get(key), SFSConvert.ToBool); }
-        public short[] GetShortArray(string key) { return SFSConvert.ToArray<short>(Get(key), o => unchecked((short)SFSConvert.ToLong(o))); }
-        public int[] GetIntArray(string key) { return SFSConvert.ToArray<int>(Get(key), o => unchecked((int)SFSConvert.ToLong(o))); }
-        public long[] GetLongArray(string key) { return SFSConvert.ToArray<long>(Get(key), SFSConvert.ToLong); }
-        public double[] GetDoubleArray(string key) { return SFSConvert.ToArray<double>(Get(key), SFSConvert.ToDouble); }
-        public string[] GetUtfStringArray(string key) { return SFSConvert.ToArray<string>(Get(key), SFSConvert.ToStr); }
     }
 
     public class SFSArray : ISFSArray
@@ -174,42 +116,9 @@ namespace Sfs2X.Entities.Data
             return System.Convert.ToInt64(o, CultureInfo.InvariantCulture);
         }
 
-        public static double ToDouble(object o)
-        {
-            return o == null ? 0 : System.Convert.ToDouble(o, CultureInfo.InvariantCulture);
-        }
-
-        public static bool ToBool(object o)
-        {
-            return o != null && System.Convert.ToBoolean(o, CultureInfo.InvariantCulture);
-        }
-
         public static string ToStr(object o)
         {
             return o == null ? null : (o as string ?? System.Convert.ToString(o, CultureInfo.InvariantCulture));
-        }
-
-        public static T[] ToArray<T>(object o, Func<object, T> convert)
-        {
-            if (o == null || o is T[]) return (T[])o;
-            IEnumerable list;
-            if (o is SFSArray) list = ((SFSArray)o).items.ConvertAll(w => w.Data);
-            else if (o is ByteArray) list = ((ByteArray)o).Bytes;
-            else list = o as IEnumerable;
-            if (list == null || o is string) return null;
-            List<T> result = new List<T>();
-            foreach (object item in list)
-            {
-                result.Add(convert(item));
-            }
-            return result.ToArray();
-        }
-
-        public static ByteArray ToByteArray(object o)
-        {
-            if (o is ByteArray) return (ByteArray)o;
-            byte[] bytes = ToArray<byte>(o, x => unchecked((byte)ToLong(x)));
-            return bytes == null ? null : new ByteArray(bytes);
         }
     }
 
@@ -265,7 +174,6 @@ namespace Sfs2X.Entities.Data
             if (o == null) w.WriteNullValue();
             else if (o is bool) w.WriteBooleanValue((bool)o);
             else if (o is string) w.WriteStringValue((string)o);
-            else if (o is float) w.WriteNumberValue((float)o);
             else if (o is double) w.WriteNumberValue((double)o);
             else if (o is SFSObject)
             {

@@ -100,21 +100,15 @@ namespace Sfs2X.Entities
 {
     public interface Room
     {
-        int Id { get; }
-        string Name { get; }
         string GroupId { get; }
     }
 
     public class SFSRoom : Room
     {
-        public int Id { get; private set; }
-        public string Name { get; private set; }
         public string GroupId { get; private set; }
 
         public SFSRoom(int id, string name, string groupId)
         {
-            Id = id;
-            Name = name;
             GroupId = groupId;
         }
     }

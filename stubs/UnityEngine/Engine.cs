@@ -170,8 +170,6 @@ public static class Engine
             return Time.time + 1e-4f >= c.resumeAt;
         if (c.wait is WWW)
             return ((WWW)c.wait).isDone;
-        if (c.wait is Coroutine)
-            return ((Coroutine)c.wait).done;
         return true;
     }
 
@@ -202,11 +200,6 @@ public static class Engine
                 continue;
             }
             object y = e.Current;
-            if (y is IEnumerator)
-            {
-                c.stack.Push((IEnumerator)y);
-                continue;
-            }
             c.wait = y;
             c.frame = Time.frameCount;
             if (y is WaitForSeconds)

@@ -15,12 +15,6 @@ public sealed class GameObject : Object
 
     public GameObject(string name) : this(name, true) { }
 
-    public GameObject(string name, params Type[] components) : this(name, true)
-    {
-        foreach (Type t in components)
-            AddComponent(t);
-    }
-
     internal GameObject(string name, bool scene)
     {
         this.name = name;
@@ -67,46 +61,40 @@ public sealed class GameObject : Object
 
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+    public Component[] GetComponentsInChildren(Type type)
     {
         var found = new List<Component>();
-        Collect(this, type, includeInactive, found);
+        Collect(this, type, found);
         return found.ToArray();
     }
 
-    static void Collect(GameObject g, Type type, bool includeInactive, List<Component> found)
+    static void Collect(GameObject g, Type type, List<Component> found)
     {
-        if (!includeInactive && !g.activeInHierarchy)
+        if (!g.activeInHierarchy)
             return;
         found.AddRange(g.components.FindAll(type.IsInstanceOfType));
         foreach (Transform child in g.tr.children)
-            Collect(child.gameObject, type, includeInactive, found);
+            Collect(child.gameObject, type, found);
     }
 
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
+    public T[] GetComponentsInChildren<T>() => Cast<T>(GetComponentsInChildren(typeof(T)));
 
-    public Component GetComponentInChildren(Type type, bool includeInactive = false)
+    public Component GetComponentInChildren(Type type)
     {
-        Component[] found = GetComponentsInChildren(type, includeInactive);
+        Component[] found = GetComponentsInChildren(type);
         return found.Length > 0 ? found[0] : null;
     }
 
-    public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+    public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
 
     static T[] Cast<T>(Component[] found) => Array.ConvertAll(found, c => (T)(object)c);
 
     public static GameObject Find(string name)
     {
-        string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
         foreach (GameObject g in Engine.objects.ToArray())
         {
-            if (g.name != path[0] || !g.activeInHierarchy)
-                continue;
-            if (path.Length == 1)
+            if (g.name == name && g.activeInHierarchy)
                 return g;
-            Transform t = g.tr.Find(path[1]);
-            if (t != null && t.gameObject.activeInHierarchy)
-                return t.gameObject;
         }
         return null;
     }
@@ -190,8 +178,8 @@ public class Component : Object
     public override string name { get { return go != null ? go.name : ""; } set { go.name = value; } }
 
     public T GetComponent<T>() => go.GetComponent<T>();
-    public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+    public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+    public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 
     public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 

@@ -45,15 +45,6 @@ public class Object
         if (Dead(original))
             throw new ArgumentException("The Object you want to instantiate is null.");
         GameObject source = original as GameObject;
-        if (source == null && original is Component)
-            source = ((Component)original).gameObject;
-        if (source == null)
-        {
-            Object copy = (Object)original.MemberwiseClone();
-            copy.id = ++lastId;
-            copy.name = original.name + "(Clone)";
-            return copy;
-        }
         var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
         GameObject root = CloneTree(source, map);
         foreach (var pair in map)

@@ -80,18 +80,8 @@ public class Transform : Component
 
     public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-    // A direct child by name, or a path of names such as "a/b".
-    public Transform Find(string n)
-    {
-        Transform t = this;
-        foreach (string part in n.Split('/'))
-        {
-            t = t.children.Find(c => c.name == part);
-            if (t == null)
-                return null;
-        }
-        return t;
-    }
+    // A direct child by name.
+    public Transform Find(string n) => children.Find(c => c.name == n);
 
     public Transform FindChild(string n) => Find(n);
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: value types (vectors, quaternion, color) and small math helpers.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine;
@@ -113,30 +112,12 @@ public struct Color
 
 public static class ColorUtility
 {
-    static readonly Dictionary<string, string> names = new Dictionary<string, string>
-    {
-        { "red", "FF0000" }, { "green", "008000" }, { "blue", "0000FF" }, { "yellow", "FFFF00" }, { "white", "FFFFFF" },
-        { "black", "000000" }, { "grey", "808080" }, { "gray", "808080" }, { "cyan", "00FFFF" }, { "magenta", "FF00FF" },
-        { "orange", "FFA500" }, { "purple", "800080" }
-    };
-
     public static bool TryParseHtmlString(string htmlString, out Color color)
     {
         color = new Color(0f, 0f, 0f, 1f);
-        if (string.IsNullOrEmpty(htmlString))
+        if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#')
             return false;
-        string hex;
-        if (htmlString[0] == '#')
-            hex = htmlString.Substring(1);
-        else if (!names.TryGetValue(htmlString.ToLowerInvariant(), out hex))
-            return false;
-        if (hex.Length == 3 || hex.Length == 4)
-        {
-            string longer = "";
-            foreach (char c in hex)
-                longer += new string(c, 2);
-            hex = longer;
-        }
+        string hex = htmlString.Substring(1);
         if (hex.Length == 6)
             hex += "FF";
         uint v;

@@ -92,11 +92,6 @@ public class iTween : MonoBehaviour
                     Transform[] path = (Transform[])hash["path"];
                     hash["position"] = path[path.Length - 1].position;
                 }
-                else if (hash["path"] is Vector3[] && ((Vector3[])hash["path"]).Length > 0)
-                {
-                    Vector3[] points = (Vector3[])hash["path"];
-                    hash["position"] = points[points.Length - 1];
-                }
                 if (local)
                     transform.localPosition = EndValue(hash, transform.localPosition, "position", 1);
                 else
@@ -123,11 +118,6 @@ public class iTween : MonoBehaviour
         if (hash[vectorKey] is Vector3)
         {
             return (Vector3)hash[vectorKey] * unit;
-        }
-        if (hash[vectorKey] is Transform)
-        {
-            Transform t = (Transform)hash[vectorKey];
-            return vectorKey == "scale" ? t.localScale : vectorKey == "rotation" ? t.eulerAngles : t.position;
         }
         if (hash.Contains("x")) current.x = System.Convert.ToSingle(hash["x"]) * unit;
         if (hash.Contains("y")) current.y = System.Convert.ToSingle(hash["y"]) * unit;
