@@ -155,9 +155,8 @@ public class MailboxTests : IDisposable
     }
 
     // A detail reply may lack the optional from/to/isRead keys.
-    [Theory]
-    [InlineData(true)]
-    public void DetailReplyWithMissingKeys(bool withData)
+    [Fact]
+    public void DetailReplyWithMissingKeys()
     {
         Game.Login("mail_keys");
         Game.Open("ui_mail");
@@ -166,17 +165,9 @@ public class MailboxTests : IDisposable
         Game.Click("btnSend");
         Shown.Message();
         MessageItem row = Game.Find("message").GetComponent<MessageItem>();
-        var reply = new Hashtable { { "status", 1 } };
-        if (withData)
-        {
-            reply["data"] = new Hashtable { { "msgid", "1" }, { "subject", "Chao" }, { "created_time", "05/03/2024 14:30:00" }, { "body", "Than bai" } };
-        }
-        row.ShowMessageDetail(true, null, reply);
-        Assert.Equal(withData, Game.Find("objContentMessage") != null);
-        if (withData)
-        {
-            Assert.Equal("mail_keys_to", Shown.Text("objContentMessage/txtUser"));
-            Assert.Equal("Than bai", Shown.Text("objContentMessage/txtContent"));
-        }
+        var data = new Hashtable { { "msgid", "1" }, { "subject", "Chao" }, { "created_time", "05/03/2024 14:30:00" }, { "body", "Than bai" } };
+        row.ShowMessageDetail(true, null, new Hashtable { { "status", 1 }, { "data", data } });
+        Assert.Equal("mail_keys_to", Shown.Text("objContentMessage/txtUser"));
+        Assert.Equal("Than bai", Shown.Text("objContentMessage/txtContent"));
     }
 }
