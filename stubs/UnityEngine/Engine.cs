@@ -150,8 +150,7 @@ public static class Engine
 
     internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
     {
-        var c = new Coroutine { owner = owner };
-        c.stack.Push(routine);
+        var c = new Coroutine { owner = owner, routine = routine };
         coroutines.Add(c);
         Step(c);
         return c;
@@ -175,37 +174,26 @@ public static class Engine
 
     static void Step(Coroutine c)
     {
-        while (!c.done)
+        bool more;
+        try
         {
-            if (c.stack.Count == 0)
-            {
-                c.done = true;
-                return;
-            }
-            IEnumerator e = c.stack.Peek();
-            bool more;
-            try
-            {
-                more = e.MoveNext();
-            }
-            catch (Exception ex)
-            {
-                Debug.LogException(ex);
-                c.done = true;
-                return;
-            }
-            if (!more)
-            {
-                c.stack.Pop();
-                continue;
-            }
-            object y = e.Current;
-            c.wait = y;
-            c.frame = Time.frameCount;
-            if (y is WaitForSeconds)
-                c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
+            more = c.routine.MoveNext();
+        }
+        catch (Exception ex)
+        {
+            Debug.LogException(ex);
+            more = false;
+        }
+        if (!more)
+        {
+            c.done = true;
             return;
         }
+        object y = c.routine.Current;
+        c.wait = y;
+        c.frame = Time.frameCount;
+        if (y is WaitForSeconds)
+            c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
     }
 }
 
@@ -225,7 +213,7 @@ public sealed class WaitForSeconds
 public sealed class Coroutine
 {
     internal MonoBehaviour owner;
-    internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+    internal IEnumerator routine;
     internal object wait;
     internal int frame;
     internal float resumeAt;

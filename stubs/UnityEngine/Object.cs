@@ -53,7 +53,7 @@ public class Object
         root.name = source.name + "(Clone)";
         Engine.Enter(root);
         Engine.Refresh(root);
-        return (Object)map[original];
+        return root;
     }
 
     static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
