@@ -19,8 +19,8 @@ public class IPSetting : ScriptableObject
 	public string website = "ellero.vn";
 	
 	public string userBHServer = "user";
-	public string passBHServer = "123456";
-	public string secretKey = "secret";
+	public string passBHServer = string.Empty;
+	public string secretKey = string.Empty;
 	
 	public int maxImageLoadSize = 512;
 	public GallaryEnum galleryImageFormat = GallaryEnum.JPEG;

@@ -62,6 +62,7 @@ public class MessageView : PopupBase
     /// Raw received-message records, kept so read flags and deletes can be applied to them.
     /// </summary>
     ArrayList arrOnMessage;
+    UnityEngine.Events.UnityAction replyShownMessage;
     UnityEngine.Events.UnityAction deleteShownMessage;
     public bool not_load_message;
 
@@ -377,6 +378,7 @@ public class MessageView : PopupBase
             Destroy(go);
         }
         ManagerSingleton<MessageManager>.Instance.listOnMessage.Clear();
+        arrOnMessage = null;
         if (messages == null)
         {
             messages = new ArrayList();
@@ -480,13 +482,13 @@ public class MessageView : PopupBase
             txtContent.text = messageModel.body;
             txtTitle.text = messageModel.subject;
             txtDate.text = messageModel.created_time.ToString();
-            // A new listener is added each time a detail opens, so earlier reply handlers still
-            // fire as well.
-            btnTraloi.onClick.AddListener(delegate
+            // Only the shown letter's reply and delete stay on btnTraloi and btnXoa.
+            btnTraloi.onClick.RemoveListener(replyShownMessage);
+            replyShownMessage = delegate
             {
                 ShowUiGuiThu(username, string.Empty, string.Empty);
-            });
-            // Only the shown letter's delete stays on btnXoa.
+            };
+            btnTraloi.onClick.AddListener(replyShownMessage);
             btnXoa.onClick.RemoveListener(deleteShownMessage);
             deleteShownMessage = delegate
             {

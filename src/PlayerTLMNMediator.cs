@@ -31,9 +31,9 @@ public class PlayerTLMNMediator : ViewMediator
 		{
 		case (uint)CommandList.MSG_PLAYER_UPDATE_TLMN:
 			IPlayer player = (IPlayer)notification.body;
-			// Only refreshes when the update is for the player already in this seat. obj.player
-			// must not be null here, so an empty seat cannot receive this notification.
-			if (obj.player.playerInfo.username == player.playerInfo.username) {
+			// Only refreshes when the update is for the player already in this seat; an empty seat
+			// ignores it.
+			if (obj.player != null && obj.player.playerInfo.username == player.playerInfo.username) {
 				obj.SetData(player);
 			}
 			break;

@@ -183,7 +183,7 @@ public class UIManager
             (_storeInMemoryHash[uiName] as GameObject).SetActive(false);
             _prevOpenWindow = _storeInMemoryHash[uiName] as GameObject;            
         }
-        _currentOpenWindow = null;
+        if (isWindowOpen(uiName)) _currentOpenWindow = null;
     }
     public void closeWanning(bool needFree = true)
     {
@@ -199,7 +199,7 @@ public class UIManager
             (_storeInMemoryHash["ui_message_warning"] as GameObject).SetActive(false);
             _prevOpenWindow = _storeInMemoryHash["ui_message_warning"] as GameObject;
         }
-        _currentOpenWindow = null;
+        if (isWindowOpen("ui_message_warning")) _currentOpenWindow = null;
     }
 
     public void showWaitting(string title = "", Action action = null)

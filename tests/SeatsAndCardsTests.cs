@@ -78,6 +78,11 @@ public class SeatTests : IDisposable
 
         Gate.instance.registerMediator(new PlayerTLMNMediator(one));
         Gate.instance.registerMediator(new PlayerTLMNMediator(two, 9007));
+        // A seat whose player stood up ignores the update.
+        PlayerViewTLMN emptied = Seat("seat3");
+        emptied.SetData(Player("dung", "Dung"));
+        emptied.PlayerUp();
+        Gate.instance.registerMediator(new PlayerTLMNMediator(emptied, 9008));
         Gate.instance.sendNotification((uint)CommandList.MSG_PLAYER_UPDATE_TLMN, Player("binh", "Binh", 999));
         Assert.Equal(new[] { "Binh", "999", "Cuong", "5K" }, new[] { one.txtName.text, one.txtMoney.text, two.txtName.text, two.txtMoney.text });
     }
