@@ -10,9 +10,9 @@ using UnityEngine;
 public class MessageMediator : ViewMediator
 {
 	/// <summary>
-	/// 0x15 is 21, the id MessageView.OnDestroy removes.
+	/// 21 is the id MessageView.OnDestroy removes.
 	/// </summary>
-	public MessageMediator(MessageView view, uint id = 0x15) : base(id, view)
+	public MessageMediator(MessageView view, uint id = 21) : base(id, view)
 	{
 	}
 
@@ -41,25 +41,24 @@ public class MessageMediator : ViewMediator
 		MessageView viewComponent = _viewComponent as MessageView;
 		// Does nothing if the view has already gone.
 		if (viewComponent != null) {
-			uint notifyId = notification.notifyId;
-			switch (notifyId) {
-			case 200u:
+			switch (notification.notifyId) {
+			case NotificationID.GET_ONGOING_MESSAGE:
 				ManagerSingleton<MessageManager>.Instance.GetOnMessage ();
 				return;
 
-			case 201u:
+			case NotificationID.SHOW_ALLONMESSAGE:
 				viewComponent.SetAllOnMessage ((ArrayList)notification.body);
 				return;
 
-			case 206u:
+			case NotificationID.GET_SENT_MESSAGE:
 				ManagerSingleton<MessageManager>.Instance.GetOutMessage ();
 				return;
 
-			case 207u:
+			case NotificationID.SHOW_ALLOUTMESSAGE:
 				viewComponent.SetAllOutMessage ((ArrayList)notification.body);
 				return;
 
-			case 202u:
+			case NotificationID.SEND_MESSAGE:
 			{
 				// Order is from, to, subject, body, as built in MessageView.SendMessage.
 				string[] parameter = (string[])notification.body;
@@ -67,25 +66,23 @@ public class MessageMediator : ViewMediator
 				return;
 			}
 
-			case 203u:
+			case NotificationID.ON_SEND_MESSAGE_RESPONSE:
 				viewComponent.ShowResultSendMessage ((bool)notification.body);
 				return;
 
-			case 204u:
+			case NotificationID.GET_MESSAGE_DETAIL:
 				ManagerSingleton<MessageManager>.Instance.GetMessageDetail ((string)notification.body);
 				return;
 
-			case 205u:
+			case NotificationID.SHOW_MESSAGE_CONTENT:
 				viewComponent.ShowDetailMessage ((MessageModel)notification.body);
 				return;
-			// 0x166 and 0x167 are written as raw numbers; they must equal SHOW_MESSAGE_CONTENT1
-			// and DELETE_MESSAGE from the list above.
-			case 0x166:
+			case NotificationID.SHOW_MESSAGE_CONTENT1:
 				// The body is the {model, name} array built by MessageItem.ShowMessageDetail.
 				object[] param = (object[])notification.body;
 				viewComponent.ShowDetailMessage ((MessageModel)param[0],(string)param[1]);
 				return;
-			case 0x167:
+			case NotificationID.DELETE_MESSAGE:
 				viewComponent.DelleteOnMessage ((string)notification.body);
 				return;
 			}

@@ -1,5 +1,5 @@
 /// <summary>
-/// Mailbox notifications; MessageMediator matches 0x166 and 0x167 as raw numbers.
+/// Mailbox notifications.
 /// </summary>
 public class NotificationID
 {
