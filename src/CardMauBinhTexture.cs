@@ -222,7 +222,7 @@ public class CardMauBinhTexture : CardTexture
 
 		OnSwapSiblingIndex(other);
 
-		((INotifyer)Gate.instance).sendNotification(UPDATE_SWAP_CARD_MAU_BINH, new object[] { cardID, other.GetComponent<CardMauBinhTexture>().cardID });
+		Gate.instance.sendNotification(UPDATE_SWAP_CARD_MAU_BINH, new object[] { cardID, other.GetComponent<CardMauBinhTexture>().cardID });
 	}
 
 	public void OnSwapOtherObjectWhenClick(GameObject other)
@@ -244,7 +244,7 @@ public class CardMauBinhTexture : CardTexture
 		SetOpacityFade(0.7f);
 		other.GetComponent<CardMauBinhTexture>().SetOpacityFade(0.7f);
 
-		((INotifyer)Gate.instance).sendNotification(UPDATE_SWAP_CARD_MAU_BINH, new object[] { cardID, other.GetComponent<CardMauBinhTexture>().cardID });
+		Gate.instance.sendNotification(UPDATE_SWAP_CARD_MAU_BINH, new object[] { cardID, other.GetComponent<CardMauBinhTexture>().cardID });
 	}
 
 	/// <summary>

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class CardTexture : MonoBehaviour
 {
-	public byte cardValue = (byte)100;
+	public byte cardValue = 100;
 
 	public Image backgroundCard;
 	public Image bigTexture;

@@ -142,7 +142,7 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
     {
         UIManager.Instance.openWindow("ui_by_port");
         // The same "pot" value is passed as both of the first two arguments.
-        ManagerSingleton<ByPortManager>.Instance.SetData((byte)sfsobj.GetByte("pot"), (byte)sfsobj.GetByte("pot"), sfsobj.GetLong("money"));
+        ManagerSingleton<ByPortManager>.Instance.SetData(sfsobj.GetByte("pot"), sfsobj.GetByte("pot"), sfsobj.GetLong("money"));
         currentCommand = null;
     }
 
@@ -591,7 +591,7 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
     public void OnQuitRoomConfirm()
     {
         // Asks for confirmation first. The dialog warns that leaving during play counts as a loss.
-        UIManager.Instance.ShowConfirm(eDialogSureType.eQuitRoom, ("Bạn thoát phòng khi đang chơi sẽ bị xử thua.\nBạn có chắc chắn muốn thoát"));
+        UIManager.Instance.ShowConfirm(eDialogSureType.eQuitRoom, "Bạn thoát phòng khi đang chơi sẽ bị xử thua.\nBạn có chắc chắn muốn thoát");
 
     }
 

@@ -96,7 +96,7 @@ public class MessageItem : MonoBehaviour
                 }
         		Utility.Utility.ShowDebugLog("asa");
 
-				Gate.instance.sendNotification(NotificationID.SHOW_MESSAGE_CONTENT1, new object[]{ msgModel,txtUserName.text.ToString() });
+				Gate.instance.sendNotification(NotificationID.SHOW_MESSAGE_CONTENT1, new object[]{ msgModel,txtUserName.text });
 			}
 		} else {
 			UIManager.Instance.ShowMessage ("Có lỗi xảy ra. Vui lòng thử lại sau!");

@@ -350,7 +350,7 @@ public class MessageView : PopupBase
                 messModel.isRead = false;
             }
 
-            GameObject go = Instantiate(messageItemPrefab) as GameObject;
+            GameObject go = Instantiate(messageItemPrefab);
             MessageItem item = go.GetComponent<MessageItem>();
             item.isOn = isOnMessage;
             item.view = this;

@@ -103,7 +103,7 @@ public class PlayerViewTLMN : PlayerViewBase
 		ColorUtility.TryParseHtmlString ("#00FF00", out colorBackground);
 		imgFinishMoney.GetComponent<Image> ().color = colorBackground;
 	
-		imgFinishMoney.GetComponentInChildren<Text> ().text = Utility.Convert.Chip ((object)_money);
+		imgFinishMoney.GetComponentInChildren<Text> ().text = Utility.Convert.Chip (_money);
 	
 
 	}

@@ -94,7 +94,7 @@ public class RechargeCardView : PopupBase {
                     System.Collections.Hashtable j = values [i] as System.Collections.Hashtable;
 					string type = j ["name"].ToString ();
 					string url = j ["img"].ToString ();
-					GameObject objt = (GameObject)Instantiate (itemCard);
+					GameObject objt = Instantiate (itemCard);
                     RechargeCardItem item = objt.GetComponent<RechargeCardItem> ();
 					item.SetData (url, type);
 					objt.transform.SetParent (gridCarType.transform);

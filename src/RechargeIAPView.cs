@@ -40,7 +40,7 @@ public class RechargeIAPView : PopupBase
     {
         foreach (UM_InAppProduct _product in SA_Singleton<UM_InAppPurchaseManager>.Instance.InAppProducts)
         {
-            GameObject objt = (GameObject)Instantiate(iapItem);
+            GameObject objt = Instantiate(iapItem);
             RechargeIAPItem item = objt.GetComponent<RechargeIAPItem>();
             item.SetData(_product);
             objt.transform.SetParent(grid);

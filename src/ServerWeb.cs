@@ -335,7 +335,7 @@ public class ServerWeb
 				else
 					url += "?" + key + "=" + keyStr;
 				headerParams.Add(key, GameManager.Instance.stt.cp);
-				keys.Add(key.ToString());
+				keys.Add(key);
 			}
 			
 			keys.Sort();
@@ -360,7 +360,7 @@ public class ServerWeb
 					query = Utility.Convert.ParseQueryStringHelper(urlParse);
 					foreach (var key in query.Keys)
 					{
-						keys.Add(key.ToString());
+						keys.Add(key);
 					}
 				}
 				catch (Exception ex)

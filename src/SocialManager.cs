@@ -81,7 +81,7 @@ public class SocialManager : Singleton<SocialManager>
     public void OnLoginGPResult(string token)
     {
         Utility.Utility.ShowDebugLog("OnLogin GP Result:" + (string.IsNullOrEmpty(token) ? "empty" : "received"));
-        this.callBackLoginGP(string.IsNullOrEmpty(token) ? false : true, token);
+        this.callBackLoginGP(!string.IsNullOrEmpty(token), token);
     }
 
     

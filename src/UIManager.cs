@@ -87,7 +87,7 @@ public class UIManager
     #region UI
     private void loadSourceXml()
     {
-        TextAsset textAsset = (TextAsset)Resources.Load("Config/Component/Ui_Path") as TextAsset;
+        TextAsset textAsset = Resources.Load("Config/Component/Ui_Path") as TextAsset;
         if (textAsset)
         {
             var _uiResource = SFSDataModelFactory.CreateDataModel<UiModel>(textAsset.text);
@@ -140,7 +140,7 @@ public class UIManager
         if (_fromSource != null)
         {            
             GameObject loadPrefab = Resources.Load(_fromSource.loadPath) as GameObject;
-            GameObject newUi = GameObject.Instantiate(loadPrefab) as GameObject;
+            GameObject newUi = GameObject.Instantiate(loadPrefab);
             newUi.name = _fromSource.name;
             newUi.transform.position = _fromSource.position;
             _storeInMemoryHash[uiName] = newUi;
@@ -156,7 +156,7 @@ public class UIManager
                 _fromSource1.position = new Vector3(0, 0, 0);
                 _uiSourceHash[uiName] = _fromSource1;
                 GameObject loadPrefab1 = Resources.Load(_fromSource1.loadPath) as GameObject;
-                GameObject new1 = GameObject.Instantiate(loadPrefab1) as GameObject;
+                GameObject new1 = GameObject.Instantiate(loadPrefab1);
                 new1.name = _fromSource1.name;
                 new1.transform.position = _fromSource1.position;
                 _storeInMemoryHash[uiName] = new1;
