@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerBetTaiXiu : ActionBase {
 	public PlayerBetTaiXiu(long _money, byte _port, string _currency){
-        this.command = (byte)20;
-        this.action = (byte)1;
+        this.command = (byte)SupportedCommand.COMMAND_GAMEPLAY;
+        this.action = 1;
         this.userName = Singleton<GameManager>.Instance.userInfo.username;
 		this.currency = _currency;
         this.money = _money;

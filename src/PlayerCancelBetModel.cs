@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerCancelBetModel : ActionBase{
 	public PlayerCancelBetModel(byte _pot){
-        this.command = (byte)20;
-        this.action = (byte)2;
+        this.command = (byte)SupportedCommand.COMMAND_GAMEPLAY;
+        this.action = (byte)ActionGPXocDia.CANCEL_BET;
         this.userName = Singleton<GameManager>.Instance.userInfo.username;
 		this.pot = _pot;
     }

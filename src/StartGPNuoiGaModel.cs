@@ -3,8 +3,8 @@
 /// </summary>
 public class StartGPNuoiGaModel : ActionBase{
 	public StartGPNuoiGaModel(long _betting, byte[] _pots, string _currency){
-        this.command = (byte)20;
-        this.action = (byte)0;        
+        this.command = (byte)SupportedCommand.COMMAND_GAMEPLAY;
+        this.action = 0;        
         this.betting = _betting;
         this.pots = _pots;
         this.currency = _currency;

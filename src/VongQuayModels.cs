@@ -16,8 +16,8 @@ public class AwardsVongQuay //thoonng tin thưởng vòng quay
 /// </summary>
 public class StartVongQuayModel : ActionBase{
 	public StartVongQuayModel(string _currency){
-        this.command = (byte)20;
-        this.action = (byte)0;
+        this.command = (byte)SupportedCommand.COMMAND_GAMEPLAY;
+        this.action = 0;
         currency = _currency;
     }
 

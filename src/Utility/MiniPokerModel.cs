@@ -6,7 +6,7 @@ namespace Utility
     {
         public StartMiniPokerModel(long _betting, string _currency)
         {
-            this.command = 20;
+            this.command = (byte)SupportedCommand.COMMAND_GAMEPLAY;
 
             this.action = 0;
 
