@@ -304,11 +304,10 @@ public class GamePlayXocDiaManager : GamePlayBase<GamePlayXocDiaManager>, IDispo
             }
         }
 
-        var pots = model.pots;
         // Each stored bet is replayed through OnBet, so after a refresh current again holds this
         // user's bets, and only those.
         current.Clear();
-        foreach (var p in pots)
+        foreach (var p in model.pots)
         {
             foreach (var bet in p.info)
             {

@@ -119,7 +119,7 @@ public class PlayerViewTLMN : PlayerViewBase
 	public void EnablePlayerCard(bool value)
 	{
 
-		Color _colorBackground = new Color();
+		Color _colorBackground;
 
 		ColorUtility.TryParseHtmlString ("#FFFFFF", out _colorBackground);
 
@@ -177,7 +177,7 @@ public class PlayerViewTLMN : PlayerViewBase
 
 	public void ShowStatePoker(string _text, string _color, bool _showAction = false)
 	{
-		Color _colorKQ = new Color();
+		Color _colorKQ;
 		ColorUtility.TryParseHtmlString(_color, out _colorKQ);
 
 		imgResult.gameObject.SetActive(true);

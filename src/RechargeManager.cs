@@ -395,8 +395,8 @@ public class RechargeManager : ManagerSingleton<RechargeManager>
                         UM_InAppProduct product = new UM_InAppProduct();
                         // The same product_id is used on every store.
                         product.AndroidId = itemKey = _dataJson["product_id"].ToString();
-						product.WP8Id =itemKey = itemKey;
-						product.IOSId =itemKey = itemKey;
+						product.WP8Id = itemKey;
+						product.IOSId = itemKey;
 						product.id = itemKey;
                         product.IsConsumable = false;
                         if (_dataJson.ContainsKey("product_type"))

@@ -350,8 +350,7 @@ public class ServerWeb
 		}
 		else
 		{
-			var urlParse = string.Empty;
-			urlParse = System.Text.Encoding.UTF8.GetString(forms.data).Trim();
+			var urlParse = System.Text.Encoding.UTF8.GetString(forms.data).Trim();
 			if (!string.IsNullOrEmpty(urlParse))
 			{
 				Dictionary<string, string> query;

@@ -118,11 +118,9 @@ public class UIManager
             if (tmpUiObj != null && !tmpUiObj.activeSelf)
             {
                 tmpUiObj.SetActive(true);
-                _storeInMemoryHash[uiName] = tmpUiObj;
             }else if (uiName.Equals("ui_chat"))
             {
-                GameObject tmpUiObj2 = _storeInMemoryHash[uiName] as GameObject;
-                tmpUiObj2.SetActive(true);
+                tmpUiObj.SetActive(true);
 
             }
         }
@@ -150,16 +148,16 @@ public class UIManager
             Utility.Utility.ShowDebugLog(uiName + " null");
             if (uiName.Equals("ui_chat"))
             {
-                UISource _fromSource1 = new UISource();
-                _fromSource1.name = "ui_chat";
-                _fromSource1.loadPath = "UI/Chat/ui_chat";
-                _fromSource1.position = new Vector3(0, 0, 0);
-                _uiSourceHash[uiName] = _fromSource1;
-                GameObject loadPrefab1 = Resources.Load(_fromSource1.loadPath) as GameObject;
-                GameObject new1 = GameObject.Instantiate(loadPrefab1);
-                new1.name = _fromSource1.name;
-                new1.transform.position = _fromSource1.position;
-                _storeInMemoryHash[uiName] = new1;
+                _fromSource = new UISource();
+                _fromSource.name = "ui_chat";
+                _fromSource.loadPath = "UI/Chat/ui_chat";
+                _fromSource.position = new Vector3(0, 0, 0);
+                _uiSourceHash[uiName] = _fromSource;
+                GameObject loadPrefab = Resources.Load(_fromSource.loadPath) as GameObject;
+                GameObject newUi = GameObject.Instantiate(loadPrefab);
+                newUi.name = _fromSource.name;
+                newUi.transform.position = _fromSource.position;
+                _storeInMemoryHash[uiName] = newUi;
             }
         }
     }
