@@ -34,7 +34,7 @@ public class UIManager
         _uiSourceHash = new Hashtable();
         _prevOpenWindow = null;
         _currentOpenWindow = null;
-        loadSourceXml();
+        loadSourceJson();
     }
 
 
@@ -85,7 +85,7 @@ public class UIManager
     #endregion
 
     #region UI
-    private void loadSourceXml()
+    private void loadSourceJson()
     {
         TextAsset textAsset = Resources.Load("Config/Component/Ui_Path") as TextAsset;
         if (textAsset)
